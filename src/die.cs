@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class die : MonoBehaviour {
+
+	public  float timeToDie;
+	private float timer;
+	public bool ax ;
+	
+	
+	public void Start () {
+		timer = 0;
+	}
+	
+	public IEnumerator WaitAndDie(){
+		yield return new WaitForSeconds(.01f);
+		Destroy(gameObject);
+	}
+	
+	public void  Die(){
+		ax = true;
+	}
+	
+	public void Update () {
+		var change = true;
+		// The timer only advances after Die() has been called; until then the object never
+		// expires.
+		if(ax== change)
+			timer += Time.deltaTime;
+		if (timer > timeToDie){
+			Destroy(gameObject);
+		}
+}
+}

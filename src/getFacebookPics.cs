@@ -1,0 +1,98 @@
+using UnityEngine;
+using System.Collections;
+using Prime31;
+
+/// <summary>
+/// Logs into Facebook, requests the "me" graph object and shows the profile picture, writing
+/// progress to the TextMesh objects "a", "b" and "c".
+/// </summary>
+[System.Serializable]
+public class getFacebookPics : MonoBehaviour {
+    public object fbURL;
+    public string urlPrefix;
+    public string urlPostfix;
+    public GUITexture facebookTexture;
+    public bool retrievingProfilePicture;
+    public getFacebookPics() {
+        urlPrefix = "http://graph.facebook.com/";
+        urlPostfix = "/picture?type=small";
+    }
+
+    public virtual void Start() {
+        FacebookAndroid.init();
+        // Both handlers are added on every Start and never removed here.
+        FacebookManager.sessionOpenedEvent += (new System.Action(facebookLogin));
+        FacebookManager.graphRequestCompletedEvent += (new System.Action<object>(facebookReceivedCustomRequest));
+        // An existing session skips login and goes straight to the graph request.
+        if (FacebookAndroid.isSessionValid()) {
+            var statusText = GameObject.Find("c");
+            ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "trying to get pics";
+            Debug.Log("Already logged into facebook");
+            getUsersFacebookProfile();
+        }
+        else {
+            var statusText = GameObject.Find("c");
+            ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "logging in";
+            string[] arr = new System.String[2] {"email","user_birthday"};
+            FacebookAndroid.loginWithReadPermissions(arr);
+        }
+    }
+
+    public virtual void facebookLogin() {
+        var statusText = GameObject.Find("c");
+        ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "logged in";
+        Debug.Log("Successfully logged into facebook");
+        getUsersFacebookProfile();
+    }
+
+    public virtual void getUsersFacebookProfile() {
+        // The reply arrives through this callback. The same handler is also subscribed to
+        // graphRequestCompletedEvent above.
+        Facebook.instance.graphRequest("me", HTTPVerb.GET, new System.Action<object>(facebookReceivedCustomRequest));
+        var statusText = GameObject.Find("c");
+        ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "graph requested";
+    }
+
+    public virtual void facebookReceivedCustomRequest(object obj) {
+        var statusText = GameObject.Find("c");
+        ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "graph requesteda";
+        System.Collections.Hashtable yeads = new System.Collections.Hashtable();
+        var statusText2 = GameObject.Find("c");
+        ((TextMesh)(statusText2.GetComponent(typeof(TextMesh)))).text = "graph requestedb";
+        System.Collections.IEnumerator e = yeads.GetEnumerator();
+        while (e.MoveNext()) {
+            System.Object obj2 = e.Current;
+            var statusText3 = GameObject.Find("c");
+            ((TextMesh)(statusText3.GetComponent(typeof(TextMesh)))).text = "graph requestedc";
+            System.String id = yeads["id"].ToString();
+            fbURL = urlPrefix + id + urlPostfix;
+            var idText = GameObject.Find("b");
+            ((TextMesh)(idText.GetComponent(typeof(TextMesh)))).text = string.Empty + (id);
+            // Starts one download coroutine per loop pass.
+            StartCoroutine_Auto(getUserFacebookProfilePicture());
+        }
+    }
+
+    public virtual IEnumerator getUserFacebookProfilePicture() {
+        int count = 0;
+        // The flag is set true after the first download, so the body runs once per component
+        // unless the flag is reset.
+        while (!retrievingProfilePicture) {
+            WWW www = new WWW(((System.String)fbURL));
+            yield return www;
+            var urlText = GameObject.Find("a");
+            ((TextMesh)(urlText.GetComponent(typeof(TextMesh)))).text = "zzzzzzzzzz" + fbURL;
+            // The 4x4 size is only a placeholder; LoadImageIntoTexture resizes the texture to the
+            // image.
+            Texture2D tex = new Texture2D(4, 4);
+            www.LoadImageIntoTexture(tex);
+            // Needs a scene object named "3" with a renderer.
+            GameObject.Find("3").renderer.material.mainTexture = tex;
+            retrievingProfilePicture = true;
+        }
+        Debug.Log("Retrieved the users facebook profile picture :)");
+    }
+
+    public virtual void Main() {
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Replaces this object's TextMesh text with the translation for key txt.
+/// </summary>
+[System.Serializable]
+public class getLanguageString : MonoBehaviour {
+    public System.String txt;
+    public getLanguageString() {
+    }
+
+    public virtual void Start() {
+        // A null key leaves the text unchanged.
+        if (txt != null) ((TextMesh)(((Component)(this)).gameObject.GetComponent(typeof(TextMesh)))).text = LanguageManager.GetText(txt);
+    }
+
+    public virtual void Update() {
+    }
+
+    public virtual void Main() {
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Deactivates the object and its children as soon as it is enabled.
+/// </summary>
+[System.Serializable]
+public class hideonenable : MonoBehaviour {
+    public hideonenable() {
+    }
+
+    public virtual void OnEnable() {
+        ((Component)(this)).gameObject.SetActiveRecursively(false);
+    }
+
+    public virtual void Update() {
+    }
+
+    public virtual void Main() {
+    }
+}
