@@ -64,6 +64,7 @@ public IEnumerator makeBaby(){
 	var info = new Vector3(0,0,0);
 	for (int i = 0;	 i < numBabies;	i++){
 		info = new Vector3 (transform.position.x, transform.position.y, 0);
+		gameManager.SendMessage("makeBaby", info);
 		yield return new WaitForSeconds(2);
 	}
 }

@@ -596,6 +596,8 @@ public class gameManager : MonoBehaviour
 		float speedUp = Time.time * 0.005f + 1;
 		float step = Time.deltaTime * speedUp;
 		gameTimer -= step;
+		TextMesh disTime = (TextMesh)timeDisplay.GetComponent( typeof( TextMesh ) );
+		disTime.text = "" + Mathf.FloorToInt( gameTimer );
 		camUp = Mathf.Lerp( camUp, upObj.transform.position.y, Time.deltaTime * 3 );
 		babytimer -= Time.deltaTime;
 		if ( babytimer < 0 )
@@ -697,15 +699,13 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void AddHealth()
 	{
-		// Health is capped at 6; healthObjs needs at least 7 entries because index health is
-		// written after the increment.
+		// Health is capped at 6. The life won back is icon health - 1 after the increment, the
+		// one that MinusHealth marked.
 		if ( health < 6 )
 		{
 			health++;
-			// Indexing health - 2 assumes health was at least 1 before the increment, otherwise
-			// the index is negative.
-			healthObjs[health - 2].SetActiveRecursively( true );
-			healthObjs[health].renderer.material.mainTexture = babyXicon[0];
+			healthObjs[health - 1].SetActiveRecursively( true );
+			healthObjs[health - 1].renderer.material.mainTexture = babyXicon[0];
 		}
 	}
 	

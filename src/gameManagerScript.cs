@@ -98,9 +98,11 @@ public class gameManagerScript : MonoBehaviour {
     }
 
     public virtual void OnEnable() {
+        FingerGestures.OnFingerStationary += new FingerGestures.FingerStationaryEventHandler(FingerGestures_OnFingerStationary);
     }
 
     public virtual void OnDisable() {
+        FingerGestures.OnFingerStationary -= new FingerGestures.FingerStationaryEventHandler(FingerGestures_OnFingerStationary);
     }
 
     public virtual void FingerGestures_OnFingerStationary(int fingerIndex, Vector2 fingerPos, float elapsedTime) {

@@ -56,7 +56,7 @@ public class getFacebookPics : MonoBehaviour {
     public virtual void facebookReceivedCustomRequest(object obj) {
         var statusText = GameObject.Find("c");
         ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "graph requesteda";
-        System.Collections.Hashtable yeads = new System.Collections.Hashtable();
+        System.Collections.Hashtable yeads = (System.Collections.Hashtable)obj;
         var statusText2 = GameObject.Find("c");
         ((TextMesh)(statusText2.GetComponent(typeof(TextMesh)))).text = "graph requestedb";
         System.Collections.IEnumerator e = yeads.GetEnumerator();

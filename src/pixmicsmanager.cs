@@ -83,12 +83,24 @@ public class pixmicsmanager : MonoBehaviour {
 	
 	public void OnEnable ()
 	{
-	
+		FingerGestures.OnDragBegin += FingerGestures_OnDragBegin;
+		FingerGestures.OnDragMove += FingerGestures_OnDragMove;
+		FingerGestures.OnDragEnd += FingerGestures_OnDragEnd;
+		FingerGestures.OnSwipe += FingerGestures_OnSwipe;
+		FingerGestures.OnPinchBegin += FingerGestures_OnPinchBegin;
+		FingerGestures.OnPinchMove += FingerGestures_OnPinchMove;
+		FingerGestures.OnPinchEnd += FingerGestures_OnPinchEnd;
 	}
 
 	public void OnDisable ()
 	{
-	
+		FingerGestures.OnDragBegin -= FingerGestures_OnDragBegin;
+		FingerGestures.OnDragMove -= FingerGestures_OnDragMove;
+		FingerGestures.OnDragEnd -= FingerGestures_OnDragEnd;
+		FingerGestures.OnSwipe -= FingerGestures_OnSwipe;
+		FingerGestures.OnPinchBegin -= FingerGestures_OnPinchBegin;
+		FingerGestures.OnPinchMove -= FingerGestures_OnPinchMove;
+		FingerGestures.OnPinchEnd -= FingerGestures_OnPinchEnd;
 	}
 
 	public void FingerGestures_OnTap(Vector2 fingerPos)
@@ -196,9 +208,9 @@ public class pixmicsmanager : MonoBehaviour {
 					if (thumbs[i].transform.position.y < flipEndPos.y)
 					{
 						print(temp1);
-						// Uses absolute values, so the wrap distance is only right while both
-						// heights are below zero.
-						float temp2 = Mathf.Abs(thumbs[i].transform.position.y)-Mathf.Abs(flipEndPos.y);
+						// One pushed below the last slot reappears below the first by the same
+						// overshoot.
+						float temp2 = flipEndPos.y-thumbs[i].transform.position.y;
 						
 						thumbs[i].transform.position = new Vector3(thumbs[i].transform.position.x,flipStartPos.y-temp2,thumbs[i].transform.position.z);
 					}
@@ -517,7 +529,7 @@ public class pixmicsmanager : MonoBehaviour {
 					if (thumbs[i].transform.position.y < flipEndPos.y)
 					{
 						print(temp);
-						float temp2 = Mathf.Abs(thumbs[i].transform.position.y)-Mathf.Abs(flipEndPos.y);
+						float temp2 = flipEndPos.y-thumbs[i].transform.position.y;
 						
 						thumbs[i].transform.position = new Vector3(thumbs[i].transform.position.x,flipStartPos.y-temp2,thumbs[i].transform.position.z);
 					}

@@ -52,6 +52,7 @@ public class spinningPaper : MonoBehaviour
 		int i = PlayerPrefs.GetInt("currentScore");
 		int i2 = PlayerPrefs.GetInt("HiScore");
 		((TextMesh)scoreText.GetComponent(typeof(TextMesh))).text = string.Empty + i;
+		((TextMesh)hiscoretext.GetComponent(typeof(TextMesh))).text = string.Empty + i2;
 	}
 
 	public virtual void Update()
