@@ -49,6 +49,8 @@ public class titleScreenTouchScript : MonoBehaviour
 
 	public virtual void Start()
 	{
+		// The game may be left from its pause menu, with time stopped; the wait above needs it.
+		Time.timeScale = 1;
 	}
 
 	public virtual void Update()

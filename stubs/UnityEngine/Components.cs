@@ -59,7 +59,7 @@ namespace UnityEngine
 			float b = Vector3.Dot(oc, ray.direction), c = Vector3.Dot(oc, oc) - worldRadius * worldRadius, disc = b * b - c;
 			if (disc < 0) return -1;
 			float t = -b - (float)Math.Sqrt(disc);
-			return t >= 0 ? t : c <= 0 ? 0 : -1;
+			return t >= 0 ? t : -1;
 		}
 	}
 
@@ -108,14 +108,14 @@ namespace UnityEngine
 					if (c is Collider k) yield return k;
 		}
 
-		// The nearest active collider that the ray meets.
+		// The nearest active collider that the ray meets; one that holds the origin is not met.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			hitInfo = default(RaycastHit);
 			float best = float.MaxValue;
 			foreach (Collider c in Colliders())
 			{
-				float t = c.Hit(ray);
+				float t = (c.Closest(ray.origin) - ray.origin).magnitude < 1e-6f ? -1 : c.Hit(ray);
 				if (t >= 0 && t < best)
 				{
 					best = t;

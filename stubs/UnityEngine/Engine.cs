@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop (UnityEngine.Engine is not a Unity type: it is the
 // host's handle). A host builds scenes with new GameObject(...) and Engine.Prefab(...), gives
 // Engine.levelBuilder for Application.LoadLevel, sets Input, runs Engine.Frame(dt) and reports
-// contacts with Engine.Contact(a, b). No physics solver runs and nothing is drawn.
+// contacts with Engine.Contact(a, b). No physics solver runs: a contact only mirrors the
+// velocity of a body that moves into the other. Nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -96,9 +97,22 @@ namespace UnityEngine
 			}
 			else
 			{
+				Bounce(a, b);
+				Bounce(b, a);
 				Send(a, "OnCollisionEnter", new Collision(b), true, false);
 				Send(b, "OnCollisionEnter", new Collision(a), true, false);
 			}
+		}
+
+		// In place of a solver: a body that moves into the other leaves it mirrored off the contact.
+		static void Bounce(GameObject mover, GameObject other)
+		{
+			Rigidbody body = mover.rigidbody;
+			if (body == null || body.isKinematic) return;
+			Vector3 p = mover.transform.position;
+			Vector3 n = (p - (other.collider != null ? other.collider.Closest(p) : other.transform.position)).normalized;
+			float into = Vector3.Dot(body.velocity, n);
+			if (into < 0) body.velocity -= n * (2 * into);
 		}
 
 		static List<MonoBehaviour> Behaviours()
