@@ -37,7 +37,7 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector3 center;
-		internal Vector3 worldCenter => transform.position + center;
+		internal Vector3 worldCenter => transform.position + Vector3.Scale(center, transform.lossyScale);
 		internal abstract Vector3 Closest(Vector3 point);
 		internal abstract float Hit(Ray ray);
 	}
