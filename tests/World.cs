@@ -14,6 +14,7 @@ public abstract class World : IDisposable
 		Engine.levelBuilder = null;
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 		UnityEngine.Random.seed = 7;
+		Physics.gravity = Vector3.zero;
 	}
 
 	public void Dispose()
