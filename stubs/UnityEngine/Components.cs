@@ -119,7 +119,7 @@ namespace UnityEngine
 				if (t >= 0 && t < best)
 				{
 					best = t;
-					hitInfo = new RaycastHit { collider = c, distance = t, point = ray.origin + ray.direction * t };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return hitInfo.collider != null;
@@ -266,8 +266,5 @@ namespace UnityEngine
 		public void Pause() => isPlaying = false;
 	}
 
-	public class GUITexture : Behaviour
-	{
-		public Texture texture;
-	}
+	public class GUITexture : Behaviour { }
 }

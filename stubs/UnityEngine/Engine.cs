@@ -66,6 +66,7 @@ namespace UnityEngine
 			{
 				int level = levelToLoad;
 				levelToLoad = -1;
+				// The old level's objects go, and its prefabs with them: the builder makes its own.
 				foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) Remove(g);
 				Application.loadedLevel = level;
 				levelBuilder?.Invoke(level);

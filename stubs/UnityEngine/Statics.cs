@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static float timeScale = 1;
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public struct Touch
 	{
@@ -134,7 +134,6 @@ namespace UnityEngine
 
 		public bool isDone => download.IsCompleted;
 		public byte[] bytes => download.Status == TaskStatus.RanToCompletion ? download.Result : null;
-		public string error => download.IsFaulted ? download.Exception.InnerException.Message : null;
 
 		// Sizes the texture to the image (the PNG header gives it) and names it after the URL.
 		public void LoadImageIntoTexture(Texture2D tex)
