@@ -8,8 +8,8 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		[NonSerialized] string objName;
-		[NonSerialized] internal bool destroyed;
+		string objName;
+		internal bool destroyed;
 
 		public string name
 		{
@@ -35,8 +35,8 @@ namespace UnityEngine
 
 	public sealed class GameObject : Object
 	{
-		[NonSerialized] internal readonly List<Component> components = new List<Component>();
-		[NonSerialized] internal bool isPrefab;
+		internal readonly List<Component> components = new List<Component>();
+		internal bool isPrefab;
 		internal bool isActive = true;
 		public string tag = "Untagged";
 
@@ -96,7 +96,7 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		[field: NonSerialized] public GameObject gameObject { get; internal set; }
+		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public Rigidbody rigidbody => gameObject.rigidbody;
@@ -113,8 +113,8 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		[NonSerialized] internal Transform parentTransform;
-		[NonSerialized] internal readonly List<Transform> children = new List<Transform>();
+		internal Transform parentTransform;
+		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
