@@ -171,12 +171,12 @@ public static class Game
 		Trigger(gm.explosions[4], 40).AddComponent<bombScript>();
 		Trigger(gm.explosions[5], 30).AddComponent<poopScript>();
 		gm.pointsDisplay = Effect("points", 1, null);
-		gm.pointsDisplay.AddComponent<TextMesh>();
+		Text(gm.pointsDisplay);
 		gm.babyDisplay = Effect("babyPoints", 1, null);
-		gm.babyDisplay.AddComponent<TextMesh>();
+		Text(gm.babyDisplay);
 		gm.announce = Prefab("announce", null);
 		gm.announce.transform.position = new Vector3(50, 100, -10);
-		gm.announce.AddComponent<TextMesh>();
+		Text(gm.announce);
 		gm.angel = Effect("angel", 2, null);
 		gm.angel.AddComponent<Rigidbody>().useGravity = false;
 		gm.angel.rigidbody.velocity = new Vector3(0, 50, 0);
@@ -254,8 +254,14 @@ public static class Game
 
 	static GameObject Text(string name, Transform parent, float x, float y)
 	{
-		GameObject g = Make(name, parent, x, y, -10);
+		return Text(Make(name, parent, x, y, -10));
+	}
+
+	// A text object: its TextMesh and the MeshRenderer that Unity gives it.
+	static GameObject Text(GameObject g)
+	{
 		g.AddComponent<TextMesh>();
+		g.AddComponent<Renderer>();
 		return g;
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in for the LanguageManager localisation plug-in: LoadLanguageFile reads that language's
-// file of key=value lines (the game's data, shipped from src/Resources/Languages); GetText gives
-// the loaded text of a key, or the key itself where none is loaded.
+// file of key=value lines (the game's data, shipped from src/Resources/Languages); English, the
+// game's default, is loaded until another file is. GetText gives the loaded text of a key, or the
+// key itself where the file has none.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +12,8 @@ public static class LanguageManager
 {
 	public static string folder = Path.Combine(AppContext.BaseDirectory, "Resources", "Languages");
 	static readonly Dictionary<string, string> texts = new Dictionary<string, string>();
+
+	static LanguageManager() => LoadLanguageFile(Language.English);
 
 	public static void LoadLanguageFile(Language language)
 	{

@@ -61,6 +61,10 @@ public class MenuTests : World
 		Assert.Equal("Empezar", Text("start"));
 		Play("tap languageMenu", "tap 3", "wait 0.1");
 		Assert.Equal("Έναρξη", Text("start"));
+		gm.BabyScore(2);
+		Play("tap menu", "tap start", "wait 0.1");
+		Assert.Null(GameObject.Find("menuScene(Clone)"));
+		Assert.Equal("0", Text("score"));
 		LanguageManager.LoadLanguageFile(Language.English);
 	}
 
