@@ -44,8 +44,8 @@ public static class Program
 				Game.Frame();
 				break;
 			case "drag":
-				Vector3 from = ScreenPoint(GameObject.Find(w[1]));
 				Vector3 world = GameObject.Find(w[1]).transform.position;
+				Vector3 from = Camera.main.WorldToScreenPoint(world);
 				Vector3 to = Camera.main.WorldToScreenPoint(new Vector3(Number(w[2]), world.y, world.z));
 				for (int i = 0; i <= 10; i++)
 				{
