@@ -91,7 +91,7 @@ public  class birdScriptold :MonoBehaviour {
 			//run explode thingy
 			GameObject explosion = (GameObject)Instantiate(explode,transform.position+new Vector3(0,-0.1f),Quaternion.identity);
 			
-			Destroy(obj);
+			Destroy(obj.gameObject);
 			Destroy (gameObject);	
 		}
 		

@@ -686,6 +686,10 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void MinusHealth()
 	{
+		if ( health == 0 )
+		{
+			return;
+		}
 		// The game-over coroutine starts when the last point is about to be lost. The decrement
 		// below still runs, so health reaches 0 and healthObjs[0] is marked.
 		if ( health == 1 )
@@ -872,6 +876,7 @@ public class gameManager : MonoBehaviour
 		{
 			if ( languageMenu.active == pf )
 			{
+				languageMenu.SetActiveRecursively( false );
 				Time.timeScale = 1;
 			}
 			else
@@ -925,8 +930,9 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void OnApplicationFocus()
 	{
-		// These += calls also run after OnEnable, so the handlers can be subscribed twice and then
-		// fire twice per event until a matching -= removes one copy.
+		// Focus also comes after OnEnable has added the handlers, so they are removed first and
+		// each stays subscribed once.
+		OnDisable( );
 		FingerGestures.OnFingerDragBegin += new FingerGestures.FingerDragBeginEventHandler( FingerGestures_OnFingerDragBegin );
 		FingerGestures.OnFingerDragMove += new FingerGestures.FingerDragMoveEventHandler( FingerGestures_OnFingerDragMove );
 		FingerGestures.OnFingerDragEnd += new FingerGestures.FingerDragEndEventHandler( FingerGestures_OnFingerDragEnd );

@@ -41,6 +41,7 @@ public class gameManagerScript : MonoBehaviour {
     }
 
     public virtual void  StartLevel() {
+        gameTimer = 0;
         gameOn = true;
     }
 
@@ -62,9 +63,7 @@ public class gameManagerScript : MonoBehaviour {
 
     public virtual IEnumerator  EndLevel() {
         yield return new WaitForSeconds(2);
-        // Level 0 is spawned before the timer is read, and gameOn stays true until below, so
-        // gameTimer keeps counting through the two-second wait.
-        LoadLevel(0);
+        // gameOn stays true until below, so gameTimer keeps counting through the two-second wait.
         int timeInt = ((int)(gameTimer));
         var timeText = GameObject.Find("timeAmountText");
         ((TextMesh)(timeText.GetComponent(typeof(TextMesh)))).text = string.Empty + (timeInt);
@@ -72,6 +71,9 @@ public class gameManagerScript : MonoBehaviour {
         audio.clip = winSound;
         audio.Play();
         yield return new WaitForSeconds(2);
+        Destroy(vehicle);
+        Destroy(level);
+        Destroy(gameCamCopy);
         ChangeScene(3);
     }
 

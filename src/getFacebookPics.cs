@@ -20,7 +20,7 @@ public class getFacebookPics : MonoBehaviour {
 
     public virtual void Start() {
         FacebookAndroid.init();
-        // Both handlers are added on every Start and never removed here.
+        // Both handlers are added on every Start and removed in OnDestroy.
         FacebookManager.sessionOpenedEvent += (new System.Action(facebookLogin));
         FacebookManager.graphRequestCompletedEvent += (new System.Action<object>(facebookReceivedCustomRequest));
         // An existing session skips login and goes straight to the graph request.
@@ -36,6 +36,11 @@ public class getFacebookPics : MonoBehaviour {
             string[] arr = new System.String[2] {"email","user_birthday"};
             FacebookAndroid.loginWithReadPermissions(arr);
         }
+    }
+
+    public virtual void OnDestroy() {
+        FacebookManager.sessionOpenedEvent -= (new System.Action(facebookLogin));
+        FacebookManager.graphRequestCompletedEvent -= (new System.Action<object>(facebookReceivedCustomRequest));
     }
 
     public virtual void facebookLogin() {

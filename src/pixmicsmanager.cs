@@ -106,7 +106,7 @@ public class pixmicsmanager : MonoBehaviour {
 	public void FingerGestures_OnTap(Vector2 fingerPos)
 	{
 		GameObject hitObj = PickObject(fingerPos);
-		if (hitObj.name == "pics")
+		if (hitObj != null && hitObj.name == "pics")
 		{
 		}
 	}
@@ -115,6 +115,7 @@ public class pixmicsmanager : MonoBehaviour {
 	{
 		//Raycast to see what object we're dragging
 		GameObject hitObj = PickObject(startPos);
+		if (hitObj == null)return;
 		
 		if (hitObj.tag == "slice")
 		{
@@ -208,7 +209,7 @@ public class pixmicsmanager : MonoBehaviour {
 					if (thumbs[i].transform.position.y < flipEndPos.y)
 					{
 						print(temp1);
-						// One pushed below the last slot reappears below the first by the same
+						// One pushed below the end reappears below the first slot by the same
 						// overshoot.
 						float temp2 = flipEndPos.y-thumbs[i].transform.position.y;
 						
@@ -233,7 +234,7 @@ public class pixmicsmanager : MonoBehaviour {
 			floater.transform.position = currentDragPos+new Vector3(0,0,-0.2f);
 			
 			GameObject hitObj = PickObject(fingerPos);
-			if (hitObj.tag == "slice")
+			if (hitObj != null && hitObj.tag == "slice")
 			{
 				int sliceNo = int.Parse(hitObj.name);
 			}
@@ -279,8 +280,8 @@ public class pixmicsmanager : MonoBehaviour {
 		if (draggingFloater == arse)
 		{
 			GameObject hitObj = PickObject(fingerPos);
-			print (hitObj.name);
-			if (hitObj.tag == "slice")
+			if (hitObj != null) print (hitObj.name);
+			if (hitObj != null && hitObj.tag == "slice")
 			{
 				int sliceNo = int.Parse(hitObj.name);
 				// Dropping the floater on a slice gives that slice the floater's texture directly;
@@ -312,7 +313,7 @@ public class pixmicsmanager : MonoBehaviour {
 		//Raycast to see what object we're dragging
 		GameObject hitObj = PickObject(startPos);
 		
-		if (hitObj.tag == "slice")
+		if (hitObj != null && hitObj.tag == "slice")
 		{
 			
 			timer = 0.1f;	//this is so that the function doesn't have to wait for like 2 seconds till the next swipe
@@ -356,7 +357,7 @@ public class pixmicsmanager : MonoBehaviour {
 		GameObject hitObj = PickObject(fingerPos1);
 		
 		
-		if (hitObj.tag == "slice")
+		if (hitObj != null && hitObj.tag == "slice")
 		{
 			oldScale = hitObj.transform.localScale;
 			pinchSliceNum = int.Parse(hitObj.name);
@@ -403,8 +404,7 @@ public class pixmicsmanager : MonoBehaviour {
 		Ray ray = Camera.main.ScreenPointToRay(screenPos);
 		RaycastHit hit;
 		
-		// Returns null when nothing is hit; the gesture handlers read .name or .tag straight off
-		// the result.
+		// Returns null when nothing is hit.
 		return Physics.Raycast(ray, out hit)? hit.collider.gameObject : null;
 	}
 
@@ -438,9 +438,10 @@ public class pixmicsmanager : MonoBehaviour {
 				
 			}
 		
-		// The first and last thumbnails' positions become the wrap limits for strip scrolling.
+		// The first thumbnail's position and the free slot below the last become the wrap limits
+		// for strip scrolling, so a wrapped thumbnail takes the slot beside the other end.
 		flipStartPos = thumbs[0].transform.position;
-		flipEndPos = thumbs[thumbs.Length-1].transform.position;
+		flipEndPos = thumbs[thumbs.Length-1].transform.position+new Vector3(0,-0.21f,0);
 
 
 

@@ -169,12 +169,12 @@ public class rockScript : MonoBehaviour {
 			// Upward speed is the bounce direction's y times the tier speed. For example, y of 0.8
 			// on the second catch gives 0.8 × 550 = 440.
 			rigidbody.velocity = new Vector3(rigidbody.velocity.x, (magvar.y)*speedMult, rigidbody.velocity.z);
-			// Device tilt pushes sideways by up to 300 per unit. A tilt of 0.5 adds 150 to x.
-			rigidbody.velocity = new Vector3(rigidbody.velocity.x + tilt*300, rigidbody.velocity.y, rigidbody.velocity.z);
 			if(tilt > .5f)
 				tilt = .5f;
 			else if(tilt <- .5f)
 				tilt = -.5f;
+			// Device tilt, held to 0.5 either way, pushes sideways by 300 per unit: at most 150.
+			rigidbody.velocity = new Vector3(rigidbody.velocity.x + tilt*300, rigidbody.velocity.y, rigidbody.velocity.z);
 		gameManager.SendMessage("PlaySound",new Vector3(6,1,1));
 		}
 		// These tiers also follow goodHitCount, so points and animations match the bounce speed

@@ -29,18 +29,19 @@ public class spinningPaper : MonoBehaviour
 	public virtual void FingerGestures_OnFingerDown(int fingerIndex, Vector2 fingerPos)
 	{
 		GameObject obj = this.PickObject(fingerPos);
-		// The iris closes on any tap, even empty space, yet a scene loads only for named buttons.
-		iris.animation.Play("irisClose");
+		// The iris closes only for the two buttons, as each loads a scene.
 		if (obj != null)
 		{
 			print(obj.name);
 			if (obj.name == "restart")
 			{
 				// Loads scene 2 after the one-second close; "Leaderboard" loads scene 4.
+				iris.animation.Play("irisClose");
 				StartCoroutine_Auto(wait(2));
 			}
 			if (obj.name == "Leaderboard")
 			{
+				iris.animation.Play("irisClose");
 				StartCoroutine_Auto(wait(4));
 			}
 		}

@@ -12,6 +12,7 @@ public class MenuTests : World
 		Assert.Equal("help1", Get<Renderer>("helpPlane").material.mainTexture.name);
 		Play("tap nextHelp", "tap nextHelp");
 		Assert.False(Engine.Lookup("instructions").active);
+		gm.SendMessage("OnApplicationFocus");
 		Play("tap menu");
 		Assert.True(gm.pauseMenu.active);
 		Assert.Equal(0, Time.timeScale);

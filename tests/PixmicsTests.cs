@@ -43,6 +43,7 @@ public class PixmicsTests : World
 	[Fact]
 	public void Swipes_change_pictures_and_drags_move_textures_and_bars()
 	{
+		Assert.DoesNotContain("Exception", Log(() => Stroke(0, P(0.4f, -0.05f), P(0.1f, -0.05f), P(-0.2f, -0.05f))));
 		Stroke(0, P(0.1f, 0.5f), P(0.4f, 0.5f), P(0.7f, 0.5f));
 		Assert.Equal(1, pix.sliceImgNum[1]);
 		Assert.Equal("image1", pix.slices[1].renderer.material.mainTexture.name);
@@ -81,22 +82,29 @@ public class PixmicsTests : World
 		Assert.Equal(0, pix.sliceImgNum[0]);
 	}
 
+	// Down by 0.3, then up to 0.09 above the start: each wrapped thumbnail takes the slot beside
+	// the other end.
 	[Fact]
 	public void Thumbnails_wrap_round_the_strip_by_their_overshoot_and_coast()
 	{
 		Vector3 start = pix.thumbs[2].transform.position;
-		Assert.Equal(1.2f, pix.flipStartPos.y, 3);
-		Assert.Equal(0.36f, pix.flipEndPos.y, 3);
-		for (int i = 0; i <= 5; i++)
+		for (int i = 0; i <= 15; i++)
 		{
 			Input.SetTouch(0, At(start - new Vector3(0, 0.02f * i, 0)));
 			Frames();
 		}
-		Assert.Equal(1.1f, pix.thumbs[4].transform.position.y, 3);
-		Assert.Equal(0.68f, pix.thumbs[2].transform.position.y, 3);
+		Assert.Equal(0.48f, pix.thumbs[2].transform.position.y, 3);
+		Assert.Equal(pix.thumbs[0].transform.position.y + 0.21f, pix.thumbs[4].transform.position.y, 3);
+		for (int i = 14; i >= -5; i--)
+		{
+			Input.SetTouch(0, At(start - new Vector3(0, 0.02f * i + 0.01f, 0)));
+			Frames();
+		}
+		Assert.Equal(pix.thumbs[4].transform.position.y - 0.21f, pix.thumbs[0].transform.position.y, 3);
+		Assert.Equal(0.87f, pix.thumbs[2].transform.position.y, 3);
 		Input.EndTouch(0);
 		Frames(3);
-		Assert.True(pix.thumbs[2].transform.position.y < 0.67f);
+		Assert.True(pix.thumbs[2].transform.position.y > 0.88f);
 	}
 
 	[Fact]
@@ -105,5 +113,8 @@ public class PixmicsTests : World
 		Stroke(0, pix.thumbs[2].transform.position, P(0.2f, 0.85f));
 		Assert.Equal("image2", pix.slices[2].renderer.material.mainTexture.name);
 		Assert.False(pix.draggingFloater);
+		Stroke(0, pix.thumbs[3].transform.position, P(0.9f, 0.57f));
+		Assert.False(pix.draggingFloater);
+		Assert.Equal(10.57f, pix.floater.transform.position.y, 3);
 	}
 }

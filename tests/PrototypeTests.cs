@@ -63,10 +63,15 @@ public class PrototypeTests : World
 		Assert.True(car.level == null);
 		Assert.NotNull(GameObject.Find("scene3(Clone)"));
 		car.LoadLevel(0);
+		Assert.Equal(0, car.gameTimer);
 		car.SendMessage("EndLevel");
 		Frames(61);
-		Assert.Equal("2", GameObject.Find("timeAmountText").GetComponent<TextMesh>().text);
+		// Sixty frames of 1/30 s add up to just under 2 seconds.
+		Assert.Equal("1", GameObject.Find("timeAmountText").GetComponent<TextMesh>().text);
 		Assert.True(car.audio.isPlaying && car.audio.clip == car.winSound);
+		Frames(60);
+		Assert.True(car.level == null && car.vehicle == null && car.gameCamCopy == null);
+		Assert.Null(GameObject.Find("level0(Clone)"));
 	}
 
 	static birdScriptold Bird()
@@ -113,8 +118,7 @@ public class PrototypeTests : World
 		Assert.Equal("100", GameObject.Find("points(Clone)").GetComponent<TextMesh>().text);
 		Assert.NotNull(GameObject.Find("explode(Clone)"));
 		Frames();
-		Assert.True(bird == null);
-		Assert.Null(bullet.collider);
+		Assert.True(bird == null && bullet == null);
 	}
 
 	[Fact]

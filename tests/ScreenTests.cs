@@ -27,7 +27,8 @@ public class ScreenTests : World
 		PlayerPrefs.SetInt("HiScore", 12);
 		Game.Start();
 		Application.LoadLevel(3);
-		Play("wait 0.1");
+		Play("wait 0.1", "tap score");
+		Assert.False(Get<Animation>("iris").isPlaying);
 		Assert.Equal(("7", "12"), (Text("score"), Text("hiscore")));
 		GameObject paper = GameObject.Find("paper");
 		paper.SetActiveRecursively(false);

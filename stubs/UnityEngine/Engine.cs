@@ -212,14 +212,14 @@ namespace UnityEngine
 			if (o is GameObject g)
 			{
 				foreach (Transform child in g.transform.children.ToArray()) Remove(child.gameObject);
-				if (g.live && g.isActive) foreach (Component c in g.components.ToArray()) Enabled(c, false);
+				if (g.live && g.isActive) foreach (Component c in g.components.ToArray()) { Enabled(c, false); Call(c, "OnDestroy"); }
 				foreach (Component c in g.components) c.destroyed = true;
 				g.transform.parent?.children.Remove(g.transform);
 				objects.Remove(g);
 			}
 			else if (o is Component c)
 			{
-				if (c.gameObject.live && c.gameObject.isActive) Enabled(c, false);
+				if (c.gameObject.live && c.gameObject.isActive) { Enabled(c, false); Call(c, "OnDestroy"); }
 				c.gameObject.components.Remove(c);
 			}
 			o.destroyed = true;
