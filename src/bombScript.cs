@@ -42,8 +42,4 @@ public class bombScript : MonoBehaviour
 			UnityEngine.Object.Destroy(other.gameObject);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

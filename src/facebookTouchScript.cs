@@ -68,8 +68,4 @@ public class facebookTouchScript : MonoBehaviour
 		// static event.
 		FingerGestures.OnFingerDown += new FingerGestures.FingerDownEventHandler(this.FingerGestures_OnFingerDown);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

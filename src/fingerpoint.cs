@@ -73,8 +73,4 @@ public class fingerpoint : MonoBehaviour
 			transform.position = Camera.main.ScreenToWorldPoint(new Vector3(fingerPos.x, fingerPos.y, Camera.main.nearClipPlane + 1));
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

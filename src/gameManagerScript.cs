@@ -133,7 +133,4 @@ public class gameManagerScript : MonoBehaviour {
         // Returns null when the ray hits nothing. Only objects with colliders can be picked.
         return (!(Physics.Raycast(ray, out hit))) ? null : hit.collider.gameObject;
     }
-
-    public virtual void Main() {
-    }
 }

@@ -9,14 +9,10 @@ using Prime31;
 [System.Serializable]
 public class getFacebookPics : MonoBehaviour {
     public object fbURL;
-    public string urlPrefix;
-    public string urlPostfix;
+    public string urlPrefix = "http://graph.facebook.com/";
+    public string urlPostfix = "/picture?type=small";
     public GUITexture facebookTexture;
     public bool retrievingProfilePicture;
-    public getFacebookPics() {
-        urlPrefix = "http://graph.facebook.com/";
-        urlPostfix = "/picture?type=small";
-    }
 
     public virtual void Start() {
         FacebookAndroid.init();
@@ -96,8 +92,5 @@ public class getFacebookPics : MonoBehaviour {
             retrievingProfilePicture = true;
         }
         Debug.Log("Retrieved the users facebook profile picture :)");
-    }
-
-    public virtual void Main() {
     }
 }

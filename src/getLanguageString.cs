@@ -6,8 +6,6 @@ using UnityEngine;
 [System.Serializable]
 public class getLanguageString : MonoBehaviour {
     public System.String txt;
-    public getLanguageString() {
-    }
 
     public virtual void Start() {
         // A null key leaves the text unchanged.
@@ -15,8 +13,5 @@ public class getLanguageString : MonoBehaviour {
     }
 
     public virtual void Update() {
-    }
-
-    public virtual void Main() {
     }
 }

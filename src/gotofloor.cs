@@ -6,8 +6,6 @@ using UnityEngine;
 [System.Serializable]
 public class gotofloor : MonoBehaviour {
     public float height;
-    public gotofloor() {
-    }
 
     public virtual void Start() {
     }
@@ -16,8 +14,5 @@ public class gotofloor : MonoBehaviour {
         // Runs in Update, so it overrides any vertical movement from earlier in the frame.
         Vector3 pos = ((Component)(this)).transform.position;
         ((Component)(this)).transform.position = new Vector3(pos.x, height, pos.z);
-    }
-
-    public virtual void Main() {
     }
 }

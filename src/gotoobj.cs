@@ -6,16 +6,11 @@ using UnityEngine;
 [System.Serializable]
 public class gotoobj : MonoBehaviour {
     public GameObject cx;
-    public gotoobj() {
-    }
 
     public virtual void Start() {
     }
 
     public virtual void Update() {
         ((Component)(this)).transform.position = Vector3.Lerp(((Component)(this)).transform.position, cx.transform.position, Time.deltaTime * 2);
-    }
-
-    public virtual void Main() {
     }
 }

@@ -5,16 +5,10 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class hideonenable : MonoBehaviour {
-    public hideonenable() {
-    }
-
     public virtual void OnEnable() {
         ((Component)(this)).gameObject.SetActiveRecursively(false);
     }
 
     public virtual void Update() {
-    }
-
-    public virtual void Main() {
     }
 }

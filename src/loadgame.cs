@@ -9,8 +9,6 @@ public class loadgame : MonoBehaviour {
     public bool loaded;
     public GameObject loading;
     public GameObject iris;
-    public loadgame() {
-    }
 
     public virtual void Start() {
     }
@@ -29,8 +27,5 @@ public class loadgame : MonoBehaviour {
     }
 
     public virtual void irisWipe() {
-    }
-
-    public virtual void Main() {
     }
 }

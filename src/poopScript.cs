@@ -41,8 +41,4 @@ public class poopScript : MonoBehaviour
 			UnityEngine.Object.Destroy(other.gameObject);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

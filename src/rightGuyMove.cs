@@ -69,7 +69,4 @@ public class rightGuyMove : MonoBehaviour {
 
     public virtual void OnCollisionEnter(Collision obj) {
     }
-
-    public virtual void Main() {
-    }
 }

@@ -5,15 +5,9 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class rock : MonoBehaviour {
-    public rock() {
-    }
-
     public virtual void Start() {
     }
 
     public virtual void Update() {
-    }
-
-    public virtual void Main() {
     }
 }

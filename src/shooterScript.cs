@@ -22,8 +22,4 @@ public class shooterScript : MonoBehaviour
 	{
 		GameObject.Find("GameManager").SendMessage("invincible", 0);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -75,8 +75,4 @@ public class spinningPaper : MonoBehaviour
 	{
 		FingerGestures.OnFingerDown += new FingerGestures.FingerDownEventHandler(this.FingerGestures_OnFingerDown);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -19,8 +19,4 @@ public class tile : MonoBehaviour
 		tiltLerp = Vector3.Lerp(tiltLerp, new Vector3(Input.acceleration.y * tiltMult, Input.acceleration.x * tiltMult), Time.deltaTime * 6);
 		transform.localPosition = tiltLerp;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

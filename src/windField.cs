@@ -25,8 +25,4 @@ public class windField : MonoBehaviour
 			obj.rigidbody.AddRelativeForce(new Vector3(x, y, 0));
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
