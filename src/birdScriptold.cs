@@ -33,10 +33,8 @@ public  class birdScriptold :MonoBehaviour {
 	public void Update () {
 		
 		
-		bool check = true;
-		
 		// After a drop, no new rock comes until dropTimer passes dropResetTime.
-		if (droppedRock == check)
+		if (droppedRock)
 		{	
 			dropTimer+=Time.deltaTime;
 			if (dropTimer>dropResetTime)

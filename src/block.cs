@@ -19,7 +19,6 @@ public class block : MonoBehaviour {
 }
 
 	public void Update () {
-		var change = true;
 		// The change in velocity since last frame is used as the impact strength; oldVel starts at
 		// zero, so a block spawned already moving takes its full speed as a hit.
 		var acceleration = Mathf.Abs(Vector3.Magnitude(transform.rigidbody.velocity - oldVel));
@@ -35,7 +34,7 @@ public class block : MonoBehaviour {
 		Explode();
 	}
 	oldVel = rigidbody.velocity;
-	if(die == change)
+	if(die)
 	{
 		deathTimer -= Time.deltaTime;
 		if(deathTimer < 0)

@@ -24,10 +24,9 @@ public class die : MonoBehaviour {
 	}
 	
 	public void Update () {
-		var change = true;
 		// The timer only advances after Die() has been called; until then the object never
 		// expires.
-		if(ax== change)
+		if(ax)
 			timer += Time.deltaTime;
 		if (timer > timeToDie){
 			Destroy(gameObject);

@@ -25,15 +25,13 @@ public class fly : MonoBehaviour {
 	
 	public void FixedUpdate () {
 
-		var change = true;
 		// Once crashing, deathForce is added every physics step.
-		if(crashing == change)
+		if(crashing)
 			rigidbody.AddForce(deathForce);
 	
 }
 	
 	public void OnTriggerEnter (Collider obj) {	
-		var boom = true;
 		if(obj.tag == "rock" && crashing == false){
 			// The hitting rock is launched upward at 400, with random sideways speed in -100..99.
 			obj.rigidbody.velocity = new Vector3 (Random.Range(-100,100),Random.Range(400,400),Random.Range(-100,100));
@@ -51,7 +49,7 @@ public class fly : MonoBehaviour {
 			gameManager.SendMessage("PlaySound", new Vector3(2,1,1));
 			// Destroy is deferred to frame end, so the lines after it still run.
 			Destroy(gameObject);
-			if(hide == boom)
+			if(hide)
 				hideObj.SetActiveRecursively(false);
 		}
 	}	

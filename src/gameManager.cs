@@ -107,7 +107,6 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void FingerGestures_OnFingerDown( int fingerIndex, Vector2 fingerPos )
 	{
-		bool ff = true;
 		GameObject go = PickObject( fingerPos );
 		if ( go != null )
 		{
@@ -121,7 +120,7 @@ public class gameManager : MonoBehaviour
 			}
 			// The same button toggles the leaderboard panel. Closing it also destroys every entry
 			// tagged "facebook".
-			if ( go.name == "loadleaderboards" && fbleaderboards.active == ff )
+			if ( go.name == "loadleaderboards" && fbleaderboards.active )
 			{
 				fbleaderboards.SetActiveRecursively( false );
 				GameObject[] fbEntries = GameObject.FindGameObjectsWithTag( "facebook" );
@@ -149,7 +148,7 @@ public class gameManager : MonoBehaviour
 			// until it is restored to 1.
 			if ( go.name == "menu" || go.name == "pauseMenu" )
 			{
-				if ( pauseMenu.active == ff )
+				if ( pauseMenu.active )
 				{
 					pauseMenu.SetActiveRecursively( false );
 					Time.timeScale = 1;
@@ -213,7 +212,6 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void FingerGestures_OnFingerMove( int fingerIndex, Vector2 fingerPos )
 	{
-		bool fb = true;
 		GameObject go = PickObject( fingerPos );
 		if ( go != null )
 		{
@@ -224,7 +222,7 @@ public class gameManager : MonoBehaviour
 					// A second finger may take the left rescuer only if it is not the finger
 					// already dragging the right one. This stops one finger from driving both
 					// rescuers when it slides across.
-					if ( rightDragging == fb && fingerIndex != rightFingerNum )
+					if ( rightDragging && fingerIndex != rightFingerNum )
 					{
 						leftDragging = true;
 						leftFingerNum = fingerIndex;
@@ -245,7 +243,7 @@ public class gameManager : MonoBehaviour
 			{
 				if ( !rightDragging )
 				{
-					if ( leftDragging == fb && fingerIndex != leftFingerNum )
+					if ( leftDragging && fingerIndex != leftFingerNum )
 					{
 						rightDragging = true;
 						rightFingerNum = fingerIndex;
@@ -269,7 +267,7 @@ public class gameManager : MonoBehaviour
 		float forceMag = default(float);
 		Vector3 forceNorm = default(Vector3);
 		Vector3 paw = default(Vector3);
-		if ( leftDragging == fb && fingerIndex == leftFingerNum )
+		if ( leftDragging && fingerIndex == leftFingerNum )
 		{
 			Vector3 position = leftFollow.rigidbody.transform.position;
 			forceVector = new Vector3( position.x - currentDragPos.x, 0, 0 );
@@ -295,7 +293,7 @@ public class gameManager : MonoBehaviour
 			leftFollow.rigidbody.AddForce( paw );
 			leftFingerNum = fingerIndex;
 		}
-		if ( rightDragging == fb && fingerIndex == rightFingerNum )
+		if ( rightDragging && fingerIndex == rightFingerNum )
 		{
 			Vector3 position2 = rightFollow.rigidbody.transform.position;
 			forceVector = new Vector3( position2.x - currentDragPos.x, 0, 0 );
@@ -380,7 +378,6 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void FingerGestures_OnFingerStationary( int fingerIndex, Vector2 fingerPos, float elapsedTime )
 	{
-		bool fb = true;
 		GameObject go = PickObject( fingerPos );
 		Vector3 boo = currentDragPos;
 		currentDragPos = Camera.main.ScreenToWorldPoint( new Vector3( fingerPos.x, fingerPos.y, 200 ) );
@@ -388,7 +385,7 @@ public class gameManager : MonoBehaviour
 		float forceMag = default(float);
 		Vector3 forceNorm = default(Vector3);
 		Vector3 paw = default(Vector3);
-		if ( leftDragging == fb && fingerIndex == leftFingerNum )
+		if ( leftDragging && fingerIndex == leftFingerNum )
 		{
 			Vector3 position = leftFollow.rigidbody.transform.position;
 			forceVector = new Vector3( position.x - currentDragPos.x, 0, 0 );
@@ -409,7 +406,7 @@ public class gameManager : MonoBehaviour
 			leftFollow.rigidbody.AddForce( paw );
 			leftFingerNum = fingerIndex;
 		}
-		if ( rightDragging == fb && fingerIndex == rightFingerNum )
+		if ( rightDragging && fingerIndex == rightFingerNum )
 		{
 			Vector3 position2 = rightFollow.rigidbody.transform.position;
 			forceVector = new Vector3( position2.x - currentDragPos.x, 0, 0 );
@@ -505,16 +502,15 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool fg = true;
 		if ( Input.GetKeyDown( KeyCode.Escape ) )
 		{
 			Application.LoadLevel( 1 );
 		}
-		if ( gameOn == fg )
+		if ( gameOn )
 		{
 			GameUpdate( );
 		}
-		if ( camMove == fg )
+		if ( camMove )
 		{
 			// The camera zooms out as upObj rises. Size is eased toward 0.6 * height + 150 and
 			// kept within 250 to 420. Within that band the camera shifts so its lower-left stays
@@ -563,8 +559,7 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void GameUpdate()
 	{
-		bool eq = true;
-		if ( multiBaby == eq )
+		if ( multiBaby )
 		{
 			multiTimer += Time.deltaTime;
 			if ( multiTimer > 30 )
@@ -647,8 +642,7 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void PlaySound( Vector3 soundData )
 	{
-		bool fg = true;
-		if ( soundSwitch == fg )
+		if ( soundSwitch )
 		{
 			// soundData packs a clip index in x, pitch in y and volume in z. Each call makes a new
 			// soundObj instance.
@@ -782,8 +776,7 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void FingerGestures_OnFingerUp( int fingerIndex, Vector2 fingerPos, float timeHeldDown )
 	{
-		bool fb = true;
-		if ( rightDragging == fb && fingerIndex == rightFingerNum )
+		if ( rightDragging && fingerIndex == rightFingerNum )
 		{
 			rightDragging = false;
 			// 10 is used as a "no finger" index so later events with real finger indices never
@@ -791,7 +784,7 @@ public class gameManager : MonoBehaviour
 			rightFingerNum = 10;
 			touchPoints[1].renderer.material.SetColor( "_TintColor", new Color( 0, 1, 0, 1 ) );
 		}
-		if ( leftDragging == fb && fingerIndex == leftFingerNum )
+		if ( leftDragging && fingerIndex == leftFingerNum )
 		{
 			leftDragging = false;
 			leftFingerNum = 10;
@@ -819,7 +812,6 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void FingerGestures_OnTap( Vector2 fingerPos, int tapCount )
 	{
-		bool pf = true;
 		GameObject go = PickObject( fingerPos );
 		if ( go == null )
 		{
@@ -874,7 +866,7 @@ public class gameManager : MonoBehaviour
 		}
 		if ( go.name == "languageMenu" )
 		{
-			if ( languageMenu.active == pf )
+			if ( languageMenu.active )
 			{
 				languageMenu.SetActiveRecursively( false );
 				Time.timeScale = 1;

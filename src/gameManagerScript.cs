@@ -29,8 +29,7 @@ public class gameManagerScript : MonoBehaviour {
 
     // Update is called once per frame
     public virtual void Update() {
-        bool isOn = true;
-        if (gameOn == isOn) GameUpdate();
+        if (gameOn) GameUpdate();
     }
 
     public virtual void GameUpdate() {

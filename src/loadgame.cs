@@ -14,7 +14,6 @@ public class loadgame : MonoBehaviour {
     }
 
     public virtual void Update() {
-        bool isLoaded = true;
         timer += Time.deltaTime;
         // The loaded flag ensures LoadLevel is requested only once, even though Update keeps
         // running while loading.
@@ -22,7 +21,7 @@ public class loadgame : MonoBehaviour {
             loaded = true;
             Application.LoadLevel(1);
         }
-        if (loaded == isLoaded && Application.isLoadingLevel) {
+        if (loaded && Application.isLoadingLevel) {
         }
     }
 

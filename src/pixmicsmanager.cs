@@ -151,7 +151,6 @@ public class pixmicsmanager : MonoBehaviour {
 
 	public void FingerGestures_OnDragMove (Vector2 fingerPos, Vector2 delta)
 	{
-		bool arse = true;
 		
 		Vector3 oldDragPos = currentDragPos;
 		
@@ -160,7 +159,7 @@ public class pixmicsmanager : MonoBehaviour {
 		// Old minus new, so diff points opposite to the finger; adding it to the texture offset
 		// makes the picture follow the finger.
 		Vector3 diff = oldDragPos - currentDragPos;
-		if (draggingSlice == arse)
+		if (draggingSlice)
 		{
 			totalDragDistance +=diff;
 			float sliceY = slices[dragSliceNum].transform.position.y;
@@ -170,7 +169,7 @@ public class pixmicsmanager : MonoBehaviour {
 		
 		
 		//slider code
-		if (draggingSlider == arse)
+		if (draggingSlider)
 		{
 			// Slider bars are pinned to x = 0 and z = 0; only their height follows the finger, and
 			// ImageReset reads that height as a slice boundary.
@@ -179,7 +178,7 @@ public class pixmicsmanager : MonoBehaviour {
 		
 		
 		//if dragging the thumbnails
-		if (draggingThumbs == arse)
+		if (draggingThumbs)
 		{	
 			currentDragPos = Camera.main.ScreenToWorldPoint(new Vector3(fingerPos.x, fingerPos.y, -Camera.main.transform.position.z));
 			// A mostly vertical drag (|y| above 0.9 of the unit direction) scrolls the strip;
@@ -229,7 +228,7 @@ public class pixmicsmanager : MonoBehaviour {
 		
 		}
 		
-		if (draggingFloater == arse)
+		if (draggingFloater)
 		{
 			floater.transform.position = currentDragPos+new Vector3(0,0,-0.2f);
 			
@@ -248,10 +247,9 @@ public class pixmicsmanager : MonoBehaviour {
 
 	public void FingerGestures_OnDragEnd (Vector2 fingerPos)
 	{
-		bool arse = true;
 		
 		
-		if (draggingSlice == arse)
+		if (draggingSlice)
 		{
 			draggingSlice = false;
 			
@@ -262,7 +260,7 @@ public class pixmicsmanager : MonoBehaviour {
 		}
 		
 		
-		if (draggingThumbs == arse)
+		if (draggingThumbs)
 		{
 
 			// Parks the floater at z = 10, out of the way of the view.
@@ -271,13 +269,13 @@ public class pixmicsmanager : MonoBehaviour {
 		
 		}
 		
-		if (draggingSlider == arse)
+		if (draggingSlider)
 		{
 			draggingSlider = false;
 		}
 		
 		
-		if (draggingFloater == arse)
+		if (draggingFloater)
 		{
 			GameObject hitObj = PickObject(fingerPos);
 			if (hitObj != null) print (hitObj.name);
