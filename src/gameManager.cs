@@ -126,7 +126,7 @@ public class gameManager : MonoBehaviour
 				GameObject[] fbEntries = GameObject.FindGameObjectsWithTag( "facebook" );
 				int index = 0;
 				GameObject[] entries = fbEntries;
-				for ( int count = ((System.Array)entries).Length; index < count; index++ )
+				for ( int count = entries.Length; index < count; index++ )
 				{
 					GameObject entry = entries[index];
 					UnityEngine.Object.Destroy( entry );
@@ -165,7 +165,7 @@ public class gameManager : MonoBehaviour
 			if ( go.name == "nextLevel" || go.name == "restart" )
 			{
 				int firstLevel = 1;
-				if ( firstLevel <= ((System.Array)levels).Length )
+				if ( firstLevel <= levels.Length )
 				{
 					LoadLevel( firstLevel - 1 );
 				}
@@ -494,7 +494,7 @@ public class gameManager : MonoBehaviour
 		screeny = Screen.height * 0.01f;
 		game.SetActiveRecursively( false );
 		int firstLevel = 1;
-		if ( firstLevel <= ((System.Array)levels).Length )
+		if ( firstLevel <= levels.Length )
 		{
 			LoadLevel( firstLevel - 1 );
 		}
@@ -633,7 +633,7 @@ public class gameManager : MonoBehaviour
 		if ( flyerTimer > 15 )
 		{
 			flyerTimer = 0;
-			if ( difficultyLevel <= ((System.Array)flyers).Length - 1 && flyers[difficultyLevel] != null )
+			if ( difficultyLevel <= flyers.Length - 1 && flyers[difficultyLevel] != null )
 			{
 				UnityEngine.Object.Instantiate( flyers[difficultyLevel], flyers[difficultyLevel].transform.position, flyers[difficultyLevel].transform.rotation );
 			}
@@ -822,7 +822,7 @@ public class gameManager : MonoBehaviour
 			gameObject.SendMessage( "logLaunch", "blah" );
 			go.renderer.material.SetColor( "_MainColor", new Color( 0, 0, 1, 1 ) );
 			int firstLevel = 1;
-			if ( firstLevel <= ((System.Array)levels).Length )
+			if ( firstLevel <= levels.Length )
 			{
 				LoadLevel( firstLevel - 1 );
 			}
@@ -839,7 +839,7 @@ public class gameManager : MonoBehaviour
 		if ( go.name == "nextHelp" )
 		{
 			helpNum++;
-			if ( helpNum >= ((System.Array)helpImages).Length )
+			if ( helpNum >= helpImages.Length )
 			{
 				instructions.SetActiveRecursively( false );
 				Time.timeScale = 1;
@@ -854,7 +854,7 @@ public class gameManager : MonoBehaviour
 			// Level buttons are named with their 1-based level number. int.Parse throws on any
 			// non-numeric name under this tag.
 			int levelNumber = int.Parse( go.name );
-			if ( levelNumber <= ((System.Array)levels).Length )
+			if ( levelNumber <= levels.Length )
 			{
 				LoadLevel( levelNumber - 1 );
 			}
@@ -982,7 +982,7 @@ public class gameManager : MonoBehaviour
 	
 	public virtual GameObject PickObject( Vector2 screenPos )
 	{
-		Ray ray = Camera.main.ScreenPointToRay( (Vector3) screenPos );
+		Ray ray = Camera.main.ScreenPointToRay( screenPos );
 		RaycastHit hit = default(RaycastHit);
 		if ( Physics.Raycast( ray, out hit ) )
 		{
@@ -1080,7 +1080,7 @@ public class gameManager : MonoBehaviour
 		GameObject[] targets = babys;
 		// Objects tagged "rock" are destroyed on level-up and each one also lowers
 		// currentNumBabies, so the live count stays consistent with the spawn cap.
-		for ( int count = ((System.Array)targets).Length; index < count; index++ )
+		for ( int count = targets.Length; index < count; index++ )
 		{
 			GameObject go = targets[index];
 			UnityEngine.Object.Destroy( go );
@@ -1093,7 +1093,7 @@ public class gameManager : MonoBehaviour
 		GameObject[] offenders = GameObject.FindGameObjectsWithTag( tag );
 		int index = 0;
 		GameObject[] targets = offenders;
-		for ( int count = ((System.Array)targets).Length; index < count; index++ )
+		for ( int count = targets.Length; index < count; index++ )
 		{
 			GameObject go = targets[index];
 			UnityEngine.Object.Destroy( go );
@@ -1181,7 +1181,7 @@ public class gameManager : MonoBehaviour
 		DestroyWithTag( "deadBaby" );
 		DestroyWithTag( "blood" );
 		int i = default(int);
-		for ( ; i < ((System.Array)extraFires).Length; i++ )
+		for ( ; i < extraFires.Length; i++ )
 		{
 			extraFires[i].SetActiveRecursively( false );
 		}

@@ -24,7 +24,7 @@ public class gameManagerScript : MonoBehaviour {
     public virtual void Start() {
         // Index 1 of scenes is shown first, so the array needs at least two entries.
         ChangeScene(1);
-        System.String[] x = QualitySettings.names;
+        string[] x = QualitySettings.names;
     }
 
     // Update is called once per frame
@@ -63,9 +63,9 @@ public class gameManagerScript : MonoBehaviour {
     public virtual IEnumerator  EndLevel() {
         yield return new WaitForSeconds(2);
         // gameOn stays true until below, so gameTimer keeps counting through the two-second wait.
-        int timeInt = ((int)(gameTimer));
+        int timeInt = (int)gameTimer;
         var timeText = GameObject.Find("timeAmountText");
-        ((TextMesh)(timeText.GetComponent(typeof(TextMesh)))).text = string.Empty + (timeInt);
+        ((TextMesh)timeText.GetComponent(typeof(TextMesh))).text = "" + timeInt;
         gameOn = false;
         audio.clip = winSound;
         audio.Play();
@@ -83,18 +83,18 @@ public class gameManagerScript : MonoBehaviour {
     public virtual void ChangeScene(int sceneNum) {
         sceneNumber = sceneNum;
         Destroy(sceneLoaded);
-        sceneLoaded = (GameObject)(Instantiate(scenes[sceneNumber], new Vector3((int)(0), (int)(0), (int)(0)), Quaternion.identity));
+        sceneLoaded = (GameObject)Instantiate(scenes[sceneNumber], new Vector3(0, 0, 0), Quaternion.identity);
     }
 
     public virtual void LoadLevel(int levelNum) {
         Destroy(sceneLoaded);
         // The level must be instantiated before the lookup below, because "LevelStart" has to
         // exist in the scene for Find to return it.
-        gameCamCopy = (GameObject)(Instantiate(gameCam, new Vector3((int)(0), (int)(0), (int)(0)), Quaternion.identity));
-        level = (GameObject)(Instantiate(levels[levelNum], new Vector3((int)(0), (int)(0), (int)(0)), Quaternion.identity));
+        gameCamCopy = (GameObject)Instantiate(gameCam, new Vector3(0, 0, 0), Quaternion.identity);
+        level = (GameObject)Instantiate(levels[levelNum], new Vector3(0, 0, 0), Quaternion.identity);
         Vector3 vehiclePos = GameObject.Find("LevelStart").transform.position;
         // Only the first vehicle prefab is ever used.
-        vehicle = (GameObject)(Instantiate(vehicles[0], vehiclePos, Quaternion.identity));
+        vehicle = (GameObject)Instantiate(vehicles[0], vehiclePos, Quaternion.identity);
         StartLevel();
     }
 
@@ -127,9 +127,9 @@ public class gameManagerScript : MonoBehaviour {
 
     public virtual GameObject PickObject(Vector2 screenPos) {
         GameObject cam = GameObject.FindWithTag("MainCamera");
-        Ray ray = cam.camera.ScreenPointToRay(new Vector3((float)screenPos.x, (float)screenPos.y));
+        Ray ray = cam.camera.ScreenPointToRay(new Vector3(screenPos.x, screenPos.y));
         RaycastHit hit = default(RaycastHit);
         // Returns null when the ray hits nothing. Only objects with colliders can be picked.
-        return (!(Physics.Raycast(ray, out hit))) ? null : hit.collider.gameObject;
+        return !Physics.Raycast(ray, out hit) ? null : hit.collider.gameObject;
     }
 }

@@ -29,7 +29,7 @@ public class getFacebookPics : MonoBehaviour {
         else {
             var statusText = GameObject.Find("c");
             ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "logging in";
-            string[] arr = new System.String[2] {"email","user_birthday"};
+            string[] arr = new string[] {"email","user_birthday"};
             FacebookAndroid.loginWithReadPermissions(arr);
         }
     }
@@ -62,10 +62,10 @@ public class getFacebookPics : MonoBehaviour {
         ((TextMesh)(statusText2.GetComponent(typeof(TextMesh)))).text = "graph requestedb";
         System.Collections.IEnumerator e = yeads.GetEnumerator();
         while (e.MoveNext()) {
-            System.Object obj2 = e.Current;
+            object obj2 = e.Current;
             var statusText3 = GameObject.Find("c");
             ((TextMesh)(statusText3.GetComponent(typeof(TextMesh)))).text = "graph requestedc";
-            System.String id = yeads["id"].ToString();
+            string id = yeads["id"].ToString();
             fbURL = urlPrefix + id + urlPostfix;
             var idText = GameObject.Find("b");
             ((TextMesh)(idText.GetComponent(typeof(TextMesh)))).text = string.Empty + (id);
@@ -79,7 +79,7 @@ public class getFacebookPics : MonoBehaviour {
         // The flag is set true after the first download, so the body runs once per component
         // unless the flag is reset.
         while (!retrievingProfilePicture) {
-            WWW www = new WWW(((System.String)fbURL));
+            WWW www = new WWW((string)fbURL);
             yield return www;
             var urlText = GameObject.Find("a");
             ((TextMesh)(urlText.GetComponent(typeof(TextMesh)))).text = "zzzzzzzzzz" + fbURL;

@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class getLanguageString : MonoBehaviour {
-    public System.String txt;
+    public string txt;
 
     public virtual void Start() {
         // A null key leaves the text unchanged.
-        if (txt != null) ((TextMesh)(((Component)(this)).gameObject.GetComponent(typeof(TextMesh)))).text = LanguageManager.GetText(txt);
+        if (txt != null) ((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = LanguageManager.GetText(txt);
     }
 
     public virtual void Update() {

@@ -12,7 +12,7 @@ public class gotofloor : MonoBehaviour {
 
     public virtual void Update() {
         // Runs in Update, so it overrides any vertical movement from earlier in the frame.
-        Vector3 pos = ((Component)(this)).transform.position;
-        ((Component)(this)).transform.position = new Vector3(pos.x, height, pos.z);
+        Vector3 pos = transform.position;
+        transform.position = new Vector3(pos.x, height, pos.z);
     }
 }

@@ -11,6 +11,6 @@ public class gotoobj : MonoBehaviour {
     }
 
     public virtual void Update() {
-        ((Component)(this)).transform.position = Vector3.Lerp(((Component)(this)).transform.position, cx.transform.position, Time.deltaTime * 2);
+        transform.position = Vector3.Lerp(transform.position, cx.transform.position, Time.deltaTime * 2);
     }
 }

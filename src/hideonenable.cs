@@ -6,7 +6,7 @@ using UnityEngine;
 [System.Serializable]
 public class hideonenable : MonoBehaviour {
     public virtual void OnEnable() {
-        ((Component)(this)).gameObject.SetActiveRecursively(false);
+        gameObject.SetActiveRecursively(false);
     }
 
     public virtual void Update() {

@@ -17,7 +17,7 @@ public class loadgame : MonoBehaviour {
         timer += Time.deltaTime;
         // The loaded flag ensures LoadLevel is requested only once, even though Update keeps
         // running while loading.
-        if (!(timer <= 2) && !loaded) {
+        if (timer > 2 && !loaded) {
             loaded = true;
             Application.LoadLevel(1);
         }

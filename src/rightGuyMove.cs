@@ -7,7 +7,7 @@ using UnityEngine;
 [System.Serializable]
 public class rightGuyMove : MonoBehaviour {
     public GameObject follow;
-    public System.String objToFollow;
+    public string objToFollow;
     public float speed;
     public Vector3 oldPos;
     public GameObject Aroot;
@@ -22,8 +22,7 @@ public class rightGuyMove : MonoBehaviour {
     }
 
     public virtual void FixedUpdate() {
-        var body = ((Component)(this)).rigidbody;
-        Vector3 vel = body.velocity;
+        Vector3 vel = rigidbody.velocity;
         var magnitude = Vector3.Magnitude(vel);
         // For example, a velocity of (10,0,0) gives len 0.4 and velocity 0.4. Only the X share of
         // the motion drives the animation.
@@ -32,8 +31,8 @@ public class rightGuyMove : MonoBehaviour {
         float velocity = len * direction.x;
         // Clamps speed to [-300, 300] before easing it toward zero, so accumulated speed cannot
         // grow without bound.
-        if (!(speed <= 300)) speed = 300;
-        if (!(speed >= -300)) speed = -300;
+        if (speed > 300) speed = 300;
+        if (speed < -300) speed = -300;
         speed = Mathf.Lerp(speed, 0, Time.deltaTime * 3);
         // Different frequencies per limb keep the two halves out of step, so the motion looks
         // irregular.
@@ -45,8 +44,8 @@ public class rightGuyMove : MonoBehaviour {
         // The phase offset of 4.4 rad puts the thighs out of sync.
         float leftThigh = (Mathf.Sin(Time.time * 1 + 4.4f)) * 15;
         // Both leg objects need an Animation component with a clip named "idle".
-        AnimationState aThigh = ((Animation)(ALegs.GetComponent(typeof(Animation)))).animation["idle"];
-        AnimationState bThigh = ((Animation)(BLegs.GetComponent(typeof(Animation)))).animation["idle"];
+        AnimationState aThigh = ALegs.animation["idle"];
+        AnimationState bThigh = BLegs.animation["idle"];
         // Opposite signs make the legs play the idle clip in opposite directions as velocity
         // rises.
         aThigh.speed = (-velocity * 0.1f + rightLeg * 0.06f);
@@ -62,8 +61,8 @@ public class rightGuyMove : MonoBehaviour {
         Btorso.transform.localRotation = Quaternion.Euler(new Vector3((-Input.acceleration.y * 180) + calfLeftThigh * 0.6f, leftThigh, 0));
         // Slerp with deltaTime*5 smooths the base tilt rather than snapping it.
         tramp.transform.localRotation = Quaternion.Slerp(tramp.transform.localRotation, Quaternion.Euler(new Vector3(90, 180, ((speed * 0.03f) + Input.acceleration.y * 40))), Time.deltaTime * 5);
-        Vector3 pos = ((Component)(((Component)(this)).rigidbody)).transform.position;
-        if (!(((Component)(this)).transform.position.x >= -100)) {
+        Vector3 pos = rigidbody.transform.position;
+        if (transform.position.x < -100) {
         }
     }
 
