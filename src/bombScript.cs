@@ -32,14 +32,14 @@ public class bombScript : MonoBehaviour
 			this.gameManager.SendMessage("makeExplosion", v);
 			this.gameManager.SendMessage("MinusBaby");
 			// Destroyed after the messages so its position is read first.
-			UnityEngine.Object.Destroy(other.gameObject);
+			Destroy(other.gameObject);
 		}
 		if (other.name == "Poop")
 		{
 			Vector3 v2 = new Vector3(5, other.transform.position.x, other.transform.position.y + 2);
 			this.gameManager.SendMessage("makeExplosion", v2);
 			this.gameManager.SendMessage("MinusBaby");
-			UnityEngine.Object.Destroy(other.gameObject);
+			Destroy(other.gameObject);
 		}
 	}
 }

@@ -129,7 +129,7 @@ public class gameManager : MonoBehaviour
 				for ( int count = entries.Length; index < count; index++ )
 				{
 					GameObject entry = entries[index];
-					UnityEngine.Object.Destroy( entry );
+					Destroy( entry );
 				}
 			}
 			else
@@ -351,7 +351,7 @@ public class gameManager : MonoBehaviour
 		catchObj.name = "Dirty";
 		GameObject pos = GameObject.Find( "poopFumesPosition" );
 		GameObject fx = explosions[9];
-		GameObject fxclone = (GameObject)UnityEngine.Object.Instantiate( fx, pos.transform.position, fx.transform.rotation );
+		GameObject fxclone = (GameObject)Instantiate( fx, pos.transform.position, fx.transform.rotation );
 		fxclone.transform.parent = pos.transform;
 		// The water stays poisoned for 10 seconds. During that time catchObj is renamed "Dirty"
 		// for whatever checks its name.
@@ -366,12 +366,12 @@ public class gameManager : MonoBehaviour
 		GameObject spla2 = GameObject.Find( "splashB" );
 		if ( dir == 2 )
 		{
-			GameObject fxclone = (GameObject)UnityEngine.Object.Instantiate( explosions[8], spla1.transform.position, explosions[2].transform.rotation );
+			GameObject fxclone = (GameObject)Instantiate( explosions[8], spla1.transform.position, explosions[2].transform.rotation );
 			fxclone.transform.parent = spla1.transform;
 		}
 		else
 		{
-			GameObject fxclone2 = (GameObject)UnityEngine.Object.Instantiate( explosions[8], spla2.transform.position, explosions[2].transform.rotation );
+			GameObject fxclone2 = (GameObject)Instantiate( explosions[8], spla2.transform.position, explosions[2].transform.rotation );
 			fxclone2.transform.parent = spla2.transform;
 		}
 	}
@@ -605,7 +605,7 @@ public class gameManager : MonoBehaviour
 				int objectType = UnityEngine.Random.Range( minObject, maxObject );
 				GameObject boo = emitObjs[objectType];
 				int emitter = UnityEngine.Random.Range( lowEmitter, hiEmitter );
-				GameObject go = (GameObject)UnityEngine.Object.Instantiate( boo, emitSpots[emitter].transform.position, boo.transform.rotation );
+				GameObject go = (GameObject)Instantiate( boo, emitSpots[emitter].transform.position, boo.transform.rotation );
 				go.name = boo.name;
 				// currentNumBabies is the cap checked against maxObjects; MinusBaby and LevelUp
 				// decrement it. Every spawn path, including makeBaby, must increment it or the cap
@@ -635,7 +635,7 @@ public class gameManager : MonoBehaviour
 			flyerTimer = 0;
 			if ( difficultyLevel <= flyers.Length - 1 && flyers[difficultyLevel] != null )
 			{
-				UnityEngine.Object.Instantiate( flyers[difficultyLevel], flyers[difficultyLevel].transform.position, flyers[difficultyLevel].transform.rotation );
+				Instantiate( flyers[difficultyLevel], flyers[difficultyLevel].transform.position, flyers[difficultyLevel].transform.rotation );
 			}
 		}
 	}
@@ -650,7 +650,7 @@ public class gameManager : MonoBehaviour
 			print( index );
 			float pitch = soundData[1];
 			float vol = soundData[2];
-			GameObject go = (GameObject)UnityEngine.Object.Instantiate( soundObj, transform.position, Quaternion.identity );
+			GameObject go = (GameObject)Instantiate( soundObj, transform.position, Quaternion.identity );
 			go.audio.clip = sounds[index];
 			go.audio.pitch = pitch;
 			go.audio.volume = vol;
@@ -711,7 +711,7 @@ public class gameManager : MonoBehaviour
 	{
 		ambulanceExplosionCountdown = 2;
 		GameObject go = GameObject.Find( "DizzyPositionC" );
-		GameObject gos = (GameObject)UnityEngine.Object.Instantiate( dizzy, go.transform.position, dizzy.transform.rotation );
+		GameObject gos = (GameObject)Instantiate( dizzy, go.transform.position, dizzy.transform.rotation );
 		gos.transform.parent = go.transform;
 		GameObject.Find( "ambulanceAttach" ).animation.Play( );
 	}
@@ -723,9 +723,9 @@ public class gameManager : MonoBehaviour
 		GameObject gob = GameObject.Find( "DizzyPositionB" );
 		GameObject.Find( "ultrafiremanA" ).animation.Play( "hurta" );
 		GameObject.Find( "ultrafiremanB" ).animation.Play( "hurtb" );
-		GameObject gosa = (GameObject)UnityEngine.Object.Instantiate( dizzy, goa.transform.position, dizzy.transform.rotation );
+		GameObject gosa = (GameObject)Instantiate( dizzy, goa.transform.position, dizzy.transform.rotation );
 		gosa.transform.parent = goa.transform;
-		GameObject gosb = (GameObject)UnityEngine.Object.Instantiate( dizzy, gob.transform.position, dizzy.transform.rotation );
+		GameObject gosb = (GameObject)Instantiate( dizzy, gob.transform.position, dizzy.transform.rotation );
 		gosb.transform.parent = gob.transform;
 	}
 	
@@ -733,7 +733,7 @@ public class gameManager : MonoBehaviour
 	{
 		ambulanceHitCount = 2;
 		GameObject go = GameObject.Find( "DizzyPositionC" );
-		GameObject gos = (GameObject)UnityEngine.Object.Instantiate( dizzy, go.transform.position, dizzy.transform.rotation );
+		GameObject gos = (GameObject)Instantiate( dizzy, go.transform.position, dizzy.transform.rotation );
 		gos.transform.parent = go.transform;
 		GameObject.Find( "ambulanceAttach" ).animation.Play( );
 		GameObject.Find( "ambulance" ).animation.Play( "headSpin" );
@@ -746,9 +746,9 @@ public class gameManager : MonoBehaviour
 		GameObject gob = GameObject.Find( "DizzyPositionB" );
 		GameObject.Find( "ultrafiremanA" ).animation.Play( "hurta" );
 		GameObject.Find( "ultrafiremanB" ).animation.Play( "hurtb" );
-		GameObject gosa = (GameObject)UnityEngine.Object.Instantiate( dizzy, goa.transform.position, dizzy.transform.rotation );
+		GameObject gosa = (GameObject)Instantiate( dizzy, goa.transform.position, dizzy.transform.rotation );
 		gosa.transform.parent = goa.transform;
-		GameObject gosb = (GameObject)UnityEngine.Object.Instantiate( dizzy, gob.transform.position, dizzy.transform.rotation );
+		GameObject gosb = (GameObject)Instantiate( dizzy, gob.transform.position, dizzy.transform.rotation );
 		gosb.transform.parent = gob.transform;
 	}
 	
@@ -758,19 +758,19 @@ public class gameManager : MonoBehaviour
 		// -20.
 		int typ = (int)explosionInfo.x;
 		Vector3 pos = new Vector3( explosionInfo.y, explosionInfo.z, -20 );
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate( explosions[typ], pos, explosions[typ].transform.rotation );
+		GameObject go = (GameObject)Instantiate( explosions[typ], pos, explosions[typ].transform.rotation );
 	}
 	
 	public virtual void makeAngel( Vector3 explosionInfo )
 	{
 		int typ = (int)explosionInfo.x;
 		Vector3 pos = new Vector3( explosionInfo.y, explosionInfo.z, 0 );
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate( angel, pos, Quaternion.identity );
+		GameObject go = (GameObject)Instantiate( angel, pos, Quaternion.identity );
 	}
 	
 	public virtual void makeSteam( Vector3 explosionInfo )
 	{
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate( steam, explosionInfo, steam.transform.rotation );
+		GameObject go = (GameObject)Instantiate( steam, explosionInfo, steam.transform.rotation );
 		go.transform.parent = GameObject.Find( "newpool" ).transform;
 	}
 	
@@ -796,7 +796,7 @@ public class gameManager : MonoBehaviour
 	{
 		Vector3 pos = new Vector3( info.x, info.y, 0 );
 		float numbersToDisplay = info.z;
-		GameObject numDisplay = (GameObject)UnityEngine.Object.Instantiate( pointsDisplay, pos, Quaternion.identity );
+		GameObject numDisplay = (GameObject)Instantiate( pointsDisplay, pos, Quaternion.identity );
 		TextMesh pee = (TextMesh)numDisplay.GetComponent( typeof( TextMesh ) );
 		pee.text = "+" + numbersToDisplay;
 	}
@@ -805,7 +805,7 @@ public class gameManager : MonoBehaviour
 	{
 		Vector3 pos = new Vector3( info.x, info.y, 0 );
 		float numbersToDisplay = info.z;
-		GameObject numDisplay = (GameObject)UnityEngine.Object.Instantiate( babyDisplay, pos, Quaternion.identity );
+		GameObject numDisplay = (GameObject)Instantiate( babyDisplay, pos, Quaternion.identity );
 		TextMesh pee = (TextMesh)numDisplay.GetComponent( typeof( TextMesh ) );
 		pee.text = "+" + numbersToDisplay;
 	}
@@ -994,7 +994,7 @@ public class gameManager : MonoBehaviour
 	public virtual void MakeCoin( Vector3 pos )
 	{
 		Vector3 pos2 = new Vector3( pos.x, pos.y, 0 );
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate( coin, pos2, Quaternion.identity );
+		GameObject go = (GameObject)Instantiate( coin, pos2, Quaternion.identity );
 		go.rigidbody.velocity = new Vector3( UnityEngine.Random.Range( -300, 300 ), UnityEngine.Random.Range( -300, 300 ), UnityEngine.Random.Range( -300, 300 ) );
 	}
 	
@@ -1024,8 +1024,8 @@ public class gameManager : MonoBehaviour
 	public virtual IEnumerator WaitAndReset()
 	{
 		yield return new WaitForSeconds( 2f );
-		UnityEngine.Object.Destroy( level );
-		UnityEngine.Object.Destroy( currentGameCam );
+		Destroy( level );
+		Destroy( currentGameCam );
 		ChangeScene( 0 );
 	}
 	
@@ -1036,13 +1036,13 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void emitBaby( Vector3 info )
 	{
-		UnityEngine.Object.Instantiate( emitObjs[(int)info.x], emitSpots[(int)info.y].transform.position, Quaternion.identity );
+		Instantiate( emitObjs[(int)info.x], emitSpots[(int)info.y].transform.position, Quaternion.identity );
 	}
 	
 	public virtual void makeBaby( Vector3 info )
 	{
 		print( info );
-		GameObject obj = (GameObject)UnityEngine.Object.Instantiate( emitObjs[0], info, Quaternion.identity );
+		GameObject obj = (GameObject)Instantiate( emitObjs[0], info, Quaternion.identity );
 		obj.rigidbody.velocity = new Vector3( UnityEngine.Random.Range( -200, 200 ), UnityEngine.Random.Range( 300, 400 ), 0 );
 		obj.rigidbody.isKinematic = false;
 		currentNumBabies++;
@@ -1083,7 +1083,7 @@ public class gameManager : MonoBehaviour
 		for ( int count = targets.Length; index < count; index++ )
 		{
 			GameObject go = targets[index];
-			UnityEngine.Object.Destroy( go );
+			Destroy( go );
 			MinusBaby( );
 		}
 	}
@@ -1096,7 +1096,7 @@ public class gameManager : MonoBehaviour
 		for ( int count = targets.Length; index < count; index++ )
 		{
 			GameObject go = targets[index];
-			UnityEngine.Object.Destroy( go );
+			Destroy( go );
 		}
 	}
 	
@@ -1107,14 +1107,14 @@ public class gameManager : MonoBehaviour
 	
 	public virtual void MakeDeadBaby( Vector3 info )
 	{
-		GameObject dbaby = (GameObject)UnityEngine.Object.Instantiate( explosions[1], info, explosions[1].transform.rotation );
+		GameObject dbaby = (GameObject)Instantiate( explosions[1], info, explosions[1].transform.rotation );
 		dbaby.rigidbody.velocity = new Vector3( UnityEngine.Random.Range( -500, 500 ), UnityEngine.Random.Range( -500, 500 ), UnityEngine.Random.Range( -500, 500 ) );
 		dbaby.rigidbody.AddTorque( new Vector3( UnityEngine.Random.Range( -10, 10 ), UnityEngine.Random.Range( -15, 15 ), UnityEngine.Random.Range( -15, 15 ) ) );
 	}
 	
 	public virtual void BloodEmit( Vector3 info )
 	{
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate( bloodSpray, info, bloodSpray.transform.rotation );
+		GameObject go = (GameObject)Instantiate( bloodSpray, info, bloodSpray.transform.rotation );
 		go.transform.eulerAngles = new Vector3( UnityEngine.Random.Range( 0, 360 ), UnityEngine.Random.Range( 0, 360 ), UnityEngine.Random.Range( 0, 360 ) );
 		PlaySound( new Vector3( 10, UnityEngine.Random.Range( 0.6f, 1.4f ), UnityEngine.Random.Range( 0.1f, 0.3f ) ) );
 	}
@@ -1123,8 +1123,8 @@ public class gameManager : MonoBehaviour
 	{
 		gameOn = false;
 		yield return new WaitForSeconds( 1 );
-		UnityEngine.Object.Destroy( level );
-		UnityEngine.Object.Destroy( currentGameCam );
+		Destroy( level );
+		Destroy( currentGameCam );
 		ChangeScene( 0 );
 	}
 	
@@ -1157,9 +1157,9 @@ public class gameManager : MonoBehaviour
 	{
 		sceneNumber = sceneNum;
 		// Destroy on a null reference is ignored by Unity, so this is harmless on the first call.
-		UnityEngine.Object.Destroy( sceneLoaded );
-		UnityEngine.Object.Destroy( level );
-		sceneLoaded = (GameObject)UnityEngine.Object.Instantiate( scenes[sceneNumber], new Vector3( 0, 0, 0 ), Quaternion.identity );
+		Destroy( sceneLoaded );
+		Destroy( level );
+		sceneLoaded = (GameObject)Instantiate( scenes[sceneNumber], new Vector3( 0, 0, 0 ), Quaternion.identity );
 	}
 	
 	public virtual void HideMenus()
@@ -1192,9 +1192,9 @@ public class gameManager : MonoBehaviour
 		babyScore = 0;
 		currentScore = 0;
 		health = 5;
-		UnityEngine.Object.Destroy( sceneLoaded );
-		UnityEngine.Object.Destroy( level );
-		level = (GameObject)UnityEngine.Object.Instantiate( levels[levelNum], new Vector3( 0, 0, 0 ), Quaternion.identity );
+		Destroy( sceneLoaded );
+		Destroy( level );
+		level = (GameObject)Instantiate( levels[levelNum], new Vector3( 0, 0, 0 ), Quaternion.identity );
 		HideMenus( );
 		currentGameCam = gameCam;
 		game.SetActiveRecursively( true );
@@ -1214,21 +1214,21 @@ public class gameManager : MonoBehaviour
 	
 	public virtual IEnumerator Announce( string txt, float howLong )
 	{
-		GameObject announcement = (GameObject)UnityEngine.Object.Instantiate( announce, announce.transform.position, Quaternion.identity );
+		GameObject announcement = (GameObject)Instantiate( announce, announce.transform.position, Quaternion.identity );
 		TextMesh myText = (TextMesh)announcement.GetComponent( typeof( TextMesh ) );
 		myText.text = txt;
 		yield return new WaitForSeconds( howLong );
-		UnityEngine.Object.Destroy( announcement );
+		Destroy( announcement );
 		yield return new WaitForSeconds( 0.2f );
 	}
 	
 	public virtual IEnumerator Announceb( string txt )
 	{
-		GameObject announcement = (GameObject)UnityEngine.Object.Instantiate( announce, announce.transform.position, Quaternion.identity );
+		GameObject announcement = (GameObject)Instantiate( announce, announce.transform.position, Quaternion.identity );
 		TextMesh myText = (TextMesh)announcement.GetComponent( typeof( TextMesh ) );
 		myText.text = txt;
 		yield return new WaitForSeconds( 1.5f );
-		UnityEngine.Object.Destroy( announcement );
+		Destroy( announcement );
 		yield return new WaitForSeconds( 0.2f );
 	}
 	

@@ -30,7 +30,7 @@ public class poopScript : MonoBehaviour
 			Vector3 v = new Vector3(7, other.transform.position.x, other.transform.position.y + 2);
 			this.gameManager.SendMessage("makeExplosion", v);
 			this.gameManager.SendMessage("MinusBaby");
-			UnityEngine.Object.Destroy(other.gameObject);
+			Destroy(other.gameObject);
 		}
 		if (other.name == "Poop")
 		{
@@ -38,7 +38,7 @@ public class poopScript : MonoBehaviour
 			this.gameManager.SendMessage("makeExplosion", v2);
 			// Poop also decrements the baby count, matching bombScript.
 			this.gameManager.SendMessage("MinusBaby");
-			UnityEngine.Object.Destroy(other.gameObject);
+			Destroy(other.gameObject);
 		}
 	}
 }
