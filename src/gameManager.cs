@@ -124,11 +124,8 @@ public class gameManager : MonoBehaviour
 			{
 				fbleaderboards.SetActiveRecursively( false );
 				GameObject[] fbEntries = GameObject.FindGameObjectsWithTag( "facebook" );
-				int index = 0;
-				GameObject[] entries = fbEntries;
-				for ( int count = entries.Length; index < count; index++ )
+				foreach ( GameObject entry in fbEntries )
 				{
-					GameObject entry = entries[index];
 					Destroy( entry );
 				}
 			}
@@ -261,7 +258,6 @@ public class gameManager : MonoBehaviour
 				}
 			}
 		}
-		Vector3 boo = currentDragPos;
 		currentDragPos = Camera.main.ScreenToWorldPoint( new Vector3( fingerPos.x, fingerPos.y, 200 ) );
 		Vector3 forceVector = default(Vector3);
 		float forceMag = default(float);
@@ -379,7 +375,6 @@ public class gameManager : MonoBehaviour
 	public virtual void FingerGestures_OnFingerStationary( int fingerIndex, Vector2 fingerPos, float elapsedTime )
 	{
 		GameObject go = PickObject( fingerPos );
-		Vector3 boo = currentDragPos;
 		currentDragPos = Camera.main.ScreenToWorldPoint( new Vector3( fingerPos.x, fingerPos.y, 200 ) );
 		Vector3 forceVector = default(Vector3);
 		float forceMag = default(float);
@@ -955,7 +950,7 @@ public class gameManager : MonoBehaviour
 	
 	public virtual IEnumerator coinSounds( int num )
 	{
-		int jj = default(int);
+		int jj = 0;
 		while ( jj < num )
 		{
 			// Each coin raises the pitch by 0.2, so three coins play at 1.0, 1.2 and 1.4, spaced
@@ -1076,13 +1071,8 @@ public class gameManager : MonoBehaviour
 		// Every object tagged "rock" is cleared on level-up, and each one lowers the live count to
 		// keep the spawn cap consistent.
 		GameObject[] babys = GameObject.FindGameObjectsWithTag( "rock" );
-		int index = 0;
-		GameObject[] targets = babys;
-		// Objects tagged "rock" are destroyed on level-up and each one also lowers
-		// currentNumBabies, so the live count stays consistent with the spawn cap.
-		for ( int count = targets.Length; index < count; index++ )
+		foreach ( GameObject go in babys )
 		{
-			GameObject go = targets[index];
 			Destroy( go );
 			MinusBaby( );
 		}
@@ -1091,11 +1081,8 @@ public class gameManager : MonoBehaviour
 	public virtual void DestroyWithTag( string tag )
 	{
 		GameObject[] offenders = GameObject.FindGameObjectsWithTag( tag );
-		int index = 0;
-		GameObject[] targets = offenders;
-		for ( int count = targets.Length; index < count; index++ )
+		foreach ( GameObject go in offenders )
 		{
-			GameObject go = targets[index];
 			Destroy( go );
 		}
 	}
@@ -1180,8 +1167,7 @@ public class gameManager : MonoBehaviour
 		DestroyWithTag( "sound" );
 		DestroyWithTag( "deadBaby" );
 		DestroyWithTag( "blood" );
-		int i = default(int);
-		for ( ; i < extraFires.Length; i++ )
+		for ( int i = 0; i < extraFires.Length; i++ )
 		{
 			extraFires[i].SetActiveRecursively( false );
 		}

@@ -17,31 +17,28 @@ public class getFacebookPics : MonoBehaviour {
     public virtual void Start() {
         FacebookAndroid.init();
         // Both handlers are added on every Start and removed in OnDestroy.
-        FacebookManager.sessionOpenedEvent += (new System.Action(facebookLogin));
-        FacebookManager.graphRequestCompletedEvent += (new System.Action<object>(facebookReceivedCustomRequest));
+        FacebookManager.sessionOpenedEvent += new System.Action(facebookLogin);
+        FacebookManager.graphRequestCompletedEvent += new System.Action<object>(facebookReceivedCustomRequest);
         // An existing session skips login and goes straight to the graph request.
         if (FacebookAndroid.isSessionValid()) {
-            var statusText = GameObject.Find("c");
-            ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "trying to get pics";
+            ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "trying to get pics";
             Debug.Log("Already logged into facebook");
             getUsersFacebookProfile();
         }
         else {
-            var statusText = GameObject.Find("c");
-            ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "logging in";
+            ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "logging in";
             string[] arr = new string[] {"email","user_birthday"};
             FacebookAndroid.loginWithReadPermissions(arr);
         }
     }
 
     public virtual void OnDestroy() {
-        FacebookManager.sessionOpenedEvent -= (new System.Action(facebookLogin));
-        FacebookManager.graphRequestCompletedEvent -= (new System.Action<object>(facebookReceivedCustomRequest));
+        FacebookManager.sessionOpenedEvent -= new System.Action(facebookLogin);
+        FacebookManager.graphRequestCompletedEvent -= new System.Action<object>(facebookReceivedCustomRequest);
     }
 
     public virtual void facebookLogin() {
-        var statusText = GameObject.Find("c");
-        ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "logged in";
+        ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "logged in";
         Debug.Log("Successfully logged into facebook");
         getUsersFacebookProfile();
     }
@@ -50,25 +47,18 @@ public class getFacebookPics : MonoBehaviour {
         // The reply arrives through this callback. The same handler is also subscribed to
         // graphRequestCompletedEvent above.
         Facebook.instance.graphRequest("me", HTTPVerb.GET, new System.Action<object>(facebookReceivedCustomRequest));
-        var statusText = GameObject.Find("c");
-        ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "graph requested";
+        ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "graph requested";
     }
 
     public virtual void facebookReceivedCustomRequest(object obj) {
-        var statusText = GameObject.Find("c");
-        ((TextMesh)(statusText.GetComponent(typeof(TextMesh)))).text = "graph requesteda";
+        ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "graph requesteda";
         System.Collections.Hashtable yeads = (System.Collections.Hashtable)obj;
-        var statusText2 = GameObject.Find("c");
-        ((TextMesh)(statusText2.GetComponent(typeof(TextMesh)))).text = "graph requestedb";
-        System.Collections.IEnumerator e = yeads.GetEnumerator();
-        while (e.MoveNext()) {
-            object obj2 = e.Current;
-            var statusText3 = GameObject.Find("c");
-            ((TextMesh)(statusText3.GetComponent(typeof(TextMesh)))).text = "graph requestedc";
+        ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "graph requestedb";
+        foreach (object entry in yeads) {
+            ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "graph requestedc";
             string id = yeads["id"].ToString();
             fbURL = urlPrefix + id + urlPostfix;
-            var idText = GameObject.Find("b");
-            ((TextMesh)(idText.GetComponent(typeof(TextMesh)))).text = string.Empty + (id);
+            ((TextMesh)GameObject.Find("b").GetComponent(typeof(TextMesh))).text = "" + id;
             // Starts one download coroutine per loop pass.
             StartCoroutine_Auto(getUserFacebookProfilePicture());
         }
@@ -81,8 +71,7 @@ public class getFacebookPics : MonoBehaviour {
         while (!retrievingProfilePicture) {
             WWW www = new WWW((string)fbURL);
             yield return www;
-            var urlText = GameObject.Find("a");
-            ((TextMesh)(urlText.GetComponent(typeof(TextMesh)))).text = "zzzzzzzzzz" + fbURL;
+            ((TextMesh)GameObject.Find("a").GetComponent(typeof(TextMesh))).text = "zzzzzzzzzz" + fbURL;
             // The 4x4 size is only a placeholder; LoadImageIntoTexture resizes the texture to the
             // image.
             Texture2D tex = new Texture2D(4, 4);
