@@ -38,14 +38,14 @@ public class fly : MonoBehaviour {
 
 			flames.SetActiveRecursively(true);
 			crashing = true;
-			SphereCollider giveGravity = GetComponent(typeof(SphereCollider)) as SphereCollider;
-			giveGravity.isTrigger = true;
+			SphereCollider sphereCollider = GetComponent(typeof(SphereCollider)) as SphereCollider;
+			sphereCollider.isTrigger = true;
 			StartCoroutine(makeBaby());
 			gameManager.SendMessage("MakeCoin",this.transform.position);
 			// Components are reordered: x becomes the second value, y+2 the third; the receiver
 			// decides their meaning.
-			var direction = new Vector3(3,this.transform.position.x,this.transform.position.y + 2);
-			gameManager.SendMessage("makeExplosion",direction);
+			var explosionInfo = new Vector3(3,this.transform.position.x,this.transform.position.y + 2);
+			gameManager.SendMessage("makeExplosion",explosionInfo);
 			gameManager.SendMessage("PlaySound", new Vector3(2,1,1));
 			// Destroy is deferred to frame end, so the lines after it still run.
 			Destroy(gameObject);

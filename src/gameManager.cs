@@ -171,12 +171,12 @@ public class gameManager : MonoBehaviour
 			{
 				Application.LoadLevel( 1 );
 			}
-			// forceVector is still zero here, so paw is zero and the AddForce on the right rescuer
+			// forceVector is still zero here, so force is zero and the AddForce on the right rescuer
 			// below pushes nothing. Only the clamp and drag state take effect on finger down.
 			Vector3 forceVector = default(Vector3);
 			float forceMag = Vector3.Magnitude( forceVector ) * 900000;
 			Vector3 forceNorm = Vector3.Normalize( - forceVector );
-			Vector3 paw = forceNorm * forceMag;
+			Vector3 force = forceNorm * forceMag;
 			if ( go.name == "LEFT" )
 			{
 				Vector3 position = leftFollow.rigidbody.transform.position;
@@ -198,7 +198,7 @@ public class gameManager : MonoBehaviour
 				}
 				else
 				{
-					rightFollow.rigidbody.AddForce( paw );
+					rightFollow.rigidbody.AddForce( force );
 				}
 				rightDragging = true;
 				rightFingerNum = fingerIndex;
@@ -262,7 +262,7 @@ public class gameManager : MonoBehaviour
 		Vector3 forceVector = default(Vector3);
 		float forceMag = default(float);
 		Vector3 forceNorm = default(Vector3);
-		Vector3 paw = default(Vector3);
+		Vector3 force = default(Vector3);
 		if ( leftDragging && fingerIndex == leftFingerNum )
 		{
 			Vector3 position = leftFollow.rigidbody.transform.position;
@@ -285,8 +285,8 @@ public class gameManager : MonoBehaviour
 			// Normalize of a zero vector returns zero, so a finger exactly over the rescuer
 			// applies no force rather than NaN.
 			forceNorm = Vector3.Normalize( - forceVector );
-			paw = forceNorm * forceMag;
-			leftFollow.rigidbody.AddForce( paw );
+			force = forceNorm * forceMag;
+			leftFollow.rigidbody.AddForce( force );
 			leftFingerNum = fingerIndex;
 		}
 		if ( rightDragging && fingerIndex == rightFingerNum )
@@ -319,7 +319,7 @@ public class gameManager : MonoBehaviour
 				forceMag = 0;
 			}
 			forceNorm = Vector3.Normalize( - forceVector );
-			paw = forceNorm * forceMag;
+			force = forceNorm * forceMag;
 			rightFingerNum = fingerIndex;
 			// The right rescuer is pinned at x 949 instead of being pushed once it reaches 950;
 			// force is skipped that frame, so it can only move back after the finger drags it
@@ -333,7 +333,7 @@ public class gameManager : MonoBehaviour
 			}
 			else
 			{
-				rightFollow.rigidbody.AddForce( paw );
+				rightFollow.rigidbody.AddForce( force );
 			}
 			oldDir = forceVector.x;
 		}
@@ -379,7 +379,7 @@ public class gameManager : MonoBehaviour
 		Vector3 forceVector = default(Vector3);
 		float forceMag = default(float);
 		Vector3 forceNorm = default(Vector3);
-		Vector3 paw = default(Vector3);
+		Vector3 force = default(Vector3);
 		if ( leftDragging && fingerIndex == leftFingerNum )
 		{
 			Vector3 position = leftFollow.rigidbody.transform.position;
@@ -397,8 +397,8 @@ public class gameManager : MonoBehaviour
 				forceMag = 0;
 			}
 			forceNorm = Vector3.Normalize( - forceVector );
-			paw = forceNorm * forceMag;
-			leftFollow.rigidbody.AddForce( paw );
+			force = forceNorm * forceMag;
+			leftFollow.rigidbody.AddForce( force );
 			leftFingerNum = fingerIndex;
 		}
 		if ( rightDragging && fingerIndex == rightFingerNum )
@@ -418,7 +418,7 @@ public class gameManager : MonoBehaviour
 				forceMag = 0;
 			}
 			forceNorm = Vector3.Normalize( - forceVector );
-			paw = forceNorm * forceMag;
+			force = forceNorm * forceMag;
 			if ( rightFollow.transform.position.x >= 950 )
 			{
 				int maxX = 949;
@@ -428,7 +428,7 @@ public class gameManager : MonoBehaviour
 			}
 			else
 			{
-				rightFollow.rigidbody.AddForce( paw );
+				rightFollow.rigidbody.AddForce( force );
 			}
 			rightFingerNum = fingerIndex;
 		}
@@ -598,10 +598,10 @@ public class gameManager : MonoBehaviour
 				// emitObjs 0, 1 and 2 are spawned. The same upper-exclusive rule applies to the
 				// emitter pick below.
 				int objectType = UnityEngine.Random.Range( minObject, maxObject );
-				GameObject boo = emitObjs[objectType];
+				GameObject prefab = emitObjs[objectType];
 				int emitter = UnityEngine.Random.Range( lowEmitter, hiEmitter );
-				GameObject go = (GameObject)Instantiate( boo, emitSpots[emitter].transform.position, boo.transform.rotation );
-				go.name = boo.name;
+				GameObject go = (GameObject)Instantiate( prefab, emitSpots[emitter].transform.position, prefab.transform.rotation );
+				go.name = prefab.name;
 				// currentNumBabies is the cap checked against maxObjects; MinusBaby and LevelUp
 				// decrement it. Every spawn path, including makeBaby, must increment it or the cap
 				// drifts.
@@ -792,8 +792,8 @@ public class gameManager : MonoBehaviour
 		Vector3 pos = new Vector3( info.x, info.y, 0 );
 		float numbersToDisplay = info.z;
 		GameObject numDisplay = (GameObject)Instantiate( pointsDisplay, pos, Quaternion.identity );
-		TextMesh pee = (TextMesh)numDisplay.GetComponent( typeof( TextMesh ) );
-		pee.text = "+" + numbersToDisplay;
+		TextMesh numText = (TextMesh)numDisplay.GetComponent( typeof( TextMesh ) );
+		numText.text = "+" + numbersToDisplay;
 	}
 	
 	public virtual void displayBabys( Vector3 info )
@@ -801,8 +801,8 @@ public class gameManager : MonoBehaviour
 		Vector3 pos = new Vector3( info.x, info.y, 0 );
 		float numbersToDisplay = info.z;
 		GameObject numDisplay = (GameObject)Instantiate( babyDisplay, pos, Quaternion.identity );
-		TextMesh pee = (TextMesh)numDisplay.GetComponent( typeof( TextMesh ) );
-		pee.text = "+" + numbersToDisplay;
+		TextMesh numText = (TextMesh)numDisplay.GetComponent( typeof( TextMesh ) );
+		numText.text = "+" + numbersToDisplay;
 	}
 	
 	public virtual void FingerGestures_OnTap( Vector2 fingerPos, int tapCount )
@@ -1066,8 +1066,8 @@ public class gameManager : MonoBehaviour
 			maxObject = Mathf.FloorToInt( typeRange[difficultyLevel].y );
 		}
 		AddTime( 60 );
-		int boo = difficultyLevel + 1;
-		StartCoroutine_Auto( Announce( "Level " + boo, 1 ) );
+		int shownLevel = difficultyLevel + 1;
+		StartCoroutine_Auto( Announce( "Level " + shownLevel, 1 ) );
 		// Every object tagged "rock" is cleared on level-up, and each one lowers the live count to
 		// keep the spawn cap consistent.
 		GameObject[] babys = GameObject.FindGameObjectsWithTag( "rock" );

@@ -52,11 +52,11 @@ public class getFacebookPics : MonoBehaviour {
 
     public virtual void facebookReceivedCustomRequest(object obj) {
         ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "graph requesteda";
-        System.Collections.Hashtable yeads = (System.Collections.Hashtable)obj;
+        System.Collections.Hashtable result = (System.Collections.Hashtable)obj;
         ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "graph requestedb";
-        foreach (object entry in yeads) {
+        foreach (object entry in result) {
             ((TextMesh)GameObject.Find("c").GetComponent(typeof(TextMesh))).text = "graph requestedc";
-            string id = yeads["id"].ToString();
+            string id = result["id"].ToString();
             fbURL = urlPrefix + id + urlPostfix;
             ((TextMesh)GameObject.Find("b").GetComponent(typeof(TextMesh))).text = "" + id;
             // Starts one download coroutine per loop pass.

@@ -50,10 +50,10 @@ public class spinningPaper : MonoBehaviour
 	public virtual void Start()
 	{
 		// The current score is read from PlayerPrefs and reads as 0 if never saved.
-		int i = PlayerPrefs.GetInt("currentScore");
-		int i2 = PlayerPrefs.GetInt("HiScore");
-		((TextMesh)scoreText.GetComponent(typeof(TextMesh))).text = string.Empty + i;
-		((TextMesh)hiscoretext.GetComponent(typeof(TextMesh))).text = string.Empty + i2;
+		int score = PlayerPrefs.GetInt("currentScore");
+		int hiScore = PlayerPrefs.GetInt("HiScore");
+		((TextMesh)scoreText.GetComponent(typeof(TextMesh))).text = "" + score;
+		((TextMesh)hiscoretext.GetComponent(typeof(TextMesh))).text = "" + hiScore;
 	}
 
 	public virtual void Update()
