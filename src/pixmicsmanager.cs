@@ -423,16 +423,16 @@ public class pixmicsmanager : MonoBehaviour {
 		if (!GameObject.Find("thumb2"))	
 			for (i = 0; i<thumbs.Length;i++)
 			{
-				GameObject thumb2 = (GameObject)Instantiate(thumbnailPrefab,topRight+new Vector3(0,-yOffset,0),Quaternion.Euler(new Vector3(0,180,0)));
-				thumb2.name = "thumb"+i;
+				GameObject thumb = (GameObject)Instantiate(thumbnailPrefab,topRight+new Vector3(0,-yOffset,0),Quaternion.Euler(new Vector3(0,180,0)));
+				thumb.name = "thumb"+i;
 				
 				yOffset+=0.21f;
 				
 				
 				Texture2D texture = images[i];
 				
-				thumb2.renderer.material.mainTexture = texture;
-				thumbs[i] = thumb2;
+				thumb.renderer.material.mainTexture = texture;
+				thumbs[i] = thumb;
 				
 			}
 		

@@ -136,7 +136,7 @@ public class rockScript : MonoBehaviour {
 			
 			float tilt = -Input.acceleration.y;
 			
-			var magvar = rigidbody.velocity.normalized;
+			var bounceDirection = rigidbody.velocity.normalized;
 			int speedMult = 0;
 			int timeAdd = 0;
             if (goodHitCount == 1)
@@ -168,7 +168,7 @@ public class rockScript : MonoBehaviour {
 			
 			// Upward speed is the bounce direction's y times the tier speed. For example, y of 0.8
 			// on the second catch gives 0.8 × 550 = 440.
-			rigidbody.velocity = new Vector3(rigidbody.velocity.x, (magvar.y)*speedMult, rigidbody.velocity.z);
+			rigidbody.velocity = new Vector3(rigidbody.velocity.x, bounceDirection.y*speedMult, rigidbody.velocity.z);
 			if(tilt > .5f)
 				tilt = .5f;
 			else if(tilt <- .5f)
